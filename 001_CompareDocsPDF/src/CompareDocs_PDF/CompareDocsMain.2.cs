@@ -9,6 +9,7 @@ using System.Threading;
 using AxSHDocVw;
 using mshtml;
 using DotNetRemoting;
+using Word=Microsoft.Office.Interop.Word;
 
 namespace CompareDocs_PDF
 {

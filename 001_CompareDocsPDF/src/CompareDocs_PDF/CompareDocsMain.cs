@@ -291,7 +291,7 @@ namespace CompareDocs_PDF
 			{
 				// Creating this object by ProgID can start or attach to the Acrobat application
 				// itself, so even asking for the count touches the reader process.
-				Acrobat.CAcroApp app = (Acrobat.CAcroApp) Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.App"));
+				Acrobat.CAcroApp app = (Acrobat.CAcroApp) Microsoft.VisualBasic.Interaction.CreateObject("AcroExch.App", "");
 				DocCount =app.GetNumAVDocs();		
 			}
 			catch

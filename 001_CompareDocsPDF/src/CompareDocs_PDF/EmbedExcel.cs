@@ -7,7 +7,6 @@ using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;
 using AxSHDocVw;
 using System.Data;
-using MSHTML;
 using System.Collections;
 using System.IO;
 using CompareDocs;

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Windows.Forms;
 using Acrobat;
 using PDFHighLighter;
+using Microsoft.VisualBasic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 
@@ -82,8 +83,8 @@ namespace CompareDocs_PDF
 				sGuid = sGuid1;
                 GNO = new General();
 
-                oApp = (Acrobat.CAcroApp)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.App"));
-                oAVDoc = (Acrobat.CAcroAVDoc)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.AVDoc"));
+                oApp = (Acrobat.CAcroApp)Interaction.CreateObject("AcroExch.App", "");
+                oAVDoc = (Acrobat.CAcroAVDoc)Interaction.CreateObject("AcroExch.AVDoc", "");
 		}
 
 		/*
@@ -190,9 +191,9 @@ namespace CompareDocs_PDF
 			int i =0;
 			try
 			{
-                oApp = (Acrobat.CAcroApp)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.App"));
-                oAVDoc = (Acrobat.CAcroAVDoc)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.AVDoc"));
-                oPDDoc = (Acrobat.CAcroPDDoc)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.PDDoc"));
+                oApp = (Acrobat.CAcroApp)Interaction.CreateObject("AcroExch.App", "");
+                oAVDoc = (Acrobat.CAcroAVDoc)Interaction.CreateObject("AcroExch.AVDoc", "");
+                oPDDoc = (Acrobat.CAcroPDDoc)Interaction.CreateObject("AcroExch.PDDoc", "");
                
 				// Fresh Acrobat objects replace any earlier ones. The count therefore reflects
 				// whatever Acrobat already has open.
@@ -274,7 +275,7 @@ namespace CompareDocs_PDF
 					// The word window grows by 10000 until Acrobat returns fewer words than were
 					// asked for. This ensures the whole page has been captured.
 					iWordLength = iWordLength + 10000;
-                    oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+                    oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
 					oHiLightList.Add((short)0, (short)iWordLength);
 					oSelectText = (Acrobat.CAcroPDTextSelect) (oPDPage.CreateWordHilite(oHiLightList));
 					ct = oSelectText.GetNumText();
@@ -566,7 +567,7 @@ namespace CompareDocs_PDF
         {
             aAnnot.Add(iPageNo);
             PDFHighLighter.PDFHighLighter.PDFHighLighter pdHlight = new PDFHighLighter.PDFHighLighter.PDFHighLighter();
-            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
             oHiLightList.Add((short)iStart, (short)(iCount + 100));
 
             Acrobat.CAcroPDPage oPDPage = (Acrobat.CAcroPDPage)(this.oPDDoc.AcquirePage(iPageNo));
@@ -615,7 +616,7 @@ namespace CompareDocs_PDF
         {
             Acrobat.CAcroPDPage oPDPage = (Acrobat.CAcroPDPage)(oPDDoc.AcquirePage(iPageNo));
 
-            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
             oHiLightList.Add((short)iStart, (short)1);
             Acrobat.CAcroPDTextSelect oSelectText = (Acrobat.CAcroPDTextSelect)(oPDPage.CreateWordHilite(oHiLightList));
 
@@ -762,7 +763,7 @@ namespace CompareDocs_PDF
 		{
 			try
 			{
-			    Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+			    Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
 				oHiLightList.Add((short)iStart, (short)iCount);
 				Acrobat.CAcroPDTextSelect oSelectText = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList));
 				int iNoOfWord = 0;
@@ -814,7 +815,7 @@ namespace CompareDocs_PDF
 		{
 			try
 			{
-                Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+                Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
 				oHiLightList.Add((short)iStart, (short)iCount);
 				Acrobat.CAcroPDTextSelect oSelectText = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList));
 				int iNoOfWord = 0;
@@ -849,7 +850,7 @@ namespace CompareDocs_PDF
         /// </summary>
         private bool SlashNIssue(int iStart, int iCount, Acrobat.CAcroPDPage pdpage)
         {
-            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+            Acrobat.CAcroHiliteList oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
             oHiLightList.Add((short)iStart, (short)iCount);
             Acrobat.CAcroPDTextSelect oSelectText = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList));
             Acrobat.CAcroRect oRect = (Acrobat.CAcroRect)(oSelectText.GetBoundingRect());
@@ -857,7 +858,7 @@ namespace CompareDocs_PDF
             int pb = oRect.Top;
             int pc = oRect.bottom;
 
-            Acrobat.CAcroHiliteList oHiLightList1 = (Acrobat.CAcroHiliteList)Activator.CreateInstance(Type.GetTypeFromProgID("AcroExch.HiliteList"));
+            Acrobat.CAcroHiliteList oHiLightList1 = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
             oHiLightList1.Add((short)iStart, (short)1);
 
             Acrobat.CAcroPDTextSelect oSelectText1 = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList1));

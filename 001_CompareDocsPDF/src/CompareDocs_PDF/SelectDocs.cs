@@ -5,7 +5,8 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using System.Text;
-using Word;
+using Word=Microsoft.Office.Interop.Word;
+using Microsoft.Office.Interop.Word;
 using mshtml;
 using SHDocVw;
 using Microsoft.Win32;
@@ -474,10 +475,8 @@ namespace CompareDocs_PDF
 						}
 						ofrmMain.ObjectInitPDF();
 
-						string Path=System.Environment.GetFolderPath(System.Environment.SpecialFolder.InternetCache);
-						// Swaps the last folder of the internet cache path for Temp, e.g.
-						// "X:\A\B\Cache" becomes "X:\A\B\Temp\".
-						Path=Path.Substring(0,Path.LastIndexOf("\\")) + "\\Temp\\";
+						// The user's temp folder, e.g. "/tmp/".
+						string Path=System.IO.Path.GetTempPath();
 					
 						if(!Directory.Exists(Path))
 						{
@@ -604,8 +603,7 @@ namespace CompareDocs_PDF
 				int iPos=-1;
 				try
 				{
-					string Path=System.Environment.GetFolderPath(System.Environment.SpecialFolder.InternetCache);
-					Path=Path.Substring(0,Path.LastIndexOf("\\")) + "\\Temp\\";
+					string Path=System.IO.Path.GetTempPath();
 
 					XmlTextReader xmltx = new XmlTextReader(Path +"Option-PDF.xml");
 					// With no resolver, no external DTD or entity is fetched while loading.
@@ -705,8 +703,7 @@ namespace CompareDocs_PDF
 					{
 						sBrowserDoc=ofrmMain.browProcessed.LocationURL.ToString();
 					}
-					string Path=System.Environment.GetFolderPath(System.Environment.SpecialFolder.InternetCache);
-					Path=Path.Substring(0,Path.LastIndexOf("\\")) + "\\Temp\\";
+					string Path=System.IO.Path.GetTempPath();
 					FileAttributes myfilearr=FileAttributes.Normal ;
 					if(sThisFile.ToLower().EndsWith(".doc"))
 					{
@@ -883,8 +880,7 @@ namespace CompareDocs_PDF
 				}
 				else if(lstFileList.Items.Count >1)
 				{
-					string Path=System.Environment.GetFolderPath(System.Environment.SpecialFolder.InternetCache);
-					Path=Path.Substring(0,Path.LastIndexOf("\\")) + "\\Temp\\";
+					string Path=System.IO.Path.GetTempPath();
 					StringBuilder sb=new StringBuilder("");
 					// Anything whose first file does not end in lowercase ".txt" is written as
 					// Merge.html.

@@ -3,6 +3,7 @@ using System.Collections.Generic ;// List
 using System.Collections;
 using mshtml ;
 using AxSHDocVw ;
+using Word=Microsoft.Office.Interop.Word;
 
 namespace MarkDocuments
 {

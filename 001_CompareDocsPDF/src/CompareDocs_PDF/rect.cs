@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+namespace CompareDocs_PDF
+{
+	/// <summary>A window's rectangle as user32 gives it (RECT).</summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public struct rect
+	{
+		public int Left_Renamed;
+		public int Top;
+		public int Right_Renamed;
+		public int Bottom;
+	}
+}

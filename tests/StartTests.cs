@@ -1,0 +1,80 @@
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using CompareDocs_PDF;
+using Xunit;
+
+namespace CompareDocs.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void MainWindowOpensWithTitleEmptyReportAndDefaultSettings()
+        {
+            Ui.WithoutSettings(() =>
+            {
+                var main = Ui.Start();
+                Assert.Equal("No Files Loaded - CompareDocs-PDF v1.10.1", main.Text);
+                Assert.Equal(0, main.ImLb.Count);
+                Assert.Equal(5, Ui.Get<StatusBar>(main, "sbrMain").Panels.Count);
+                Assert.True(File.Exists(CompareDocsMain.OptionFile));
+                Assert.True(main.CompareWithASCII && main.CompareWithHTML && main.CompareWithWord && main.CompareWithPDF);
+                Assert.Equal(-1, main.IgnoreNoOfDashes);
+                main.Close();
+            });
+        }
+
+        [Fact]
+        public void SettingsAreReadBackAndViewTogglesSwitchWhatTheyName()
+        {
+            Ui.WithoutSettings(() =>
+            {
+                var main = Ui.Start();
+                main.IgnoreCase = true;
+                main.IgnoreNoOfDashes = 3;
+                main.SetMarkingColor(2, 6);
+                main.WritePreferences();
+                main.Close();
+
+                main = Ui.Start();
+                Assert.True(main.IgnoreCase);
+                Assert.Equal(3, main.IgnoreNoOfDashes);
+                Assert.Equal("#FF0000", main.aHex[2]);
+
+                Ui.Call(main, "mnuToolbar_Click", null, null);
+                Assert.False(main.tbrMain.Visible);
+                Assert.False(Ui.Get<MenuItem>(main, "mnuToolbar").Checked);
+                Ui.Call(main, "tbrMain_ButtonClick", null, new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(main, "tbrbtnSummaryReport")));
+                Assert.False(Ui.Get<Panel>(main, "panel2").Visible);
+                Ui.Call(main, "mnuSplitter_Click", null, null);
+                Assert.Equal(DockStyle.Top, main.groupbox_org.Dock);
+                Ui.Call(main, "mnuOpen_Select", null, null);
+                Assert.NotEqual("", main.panMessage.Text);
+                Ui.Call(main, "mnuMain_MouseLeave", null, null);
+                Assert.Equal("", main.panMessage.Text);
+                main.Close();
+            });
+        }
+
+        [Fact]
+        public void ExitDeletesTheTempFilesThatTheSettingsList()
+        {
+            Ui.WithoutSettings(() =>
+            {
+                var main = Ui.Start();
+                string temp = Path.Combine(Path.GetTempPath(), "cdtest-copy.pdf");
+                string kept = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "kept.txt");
+                File.WriteAllText(temp, "x");
+                File.WriteAllText(kept, "x");
+                var xml = new XmlDocument();
+                xml.Load(CompareDocsMain.OptionFile);
+                xml.DocumentElement.ChildNodes[1].AppendChild(xml.CreateElement("File")).InnerText = temp;
+                xml.Save(CompareDocsMain.OptionFile);
+                main.DeleteFiles("file:///" + kept, "");
+                Assert.False(File.Exists(temp));
+                Assert.True(File.Exists(kept));
+                main.Close();
+            });
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CompareDocs_PDF;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
+
+namespace CompareDocs.Tests
+{
+    /// <summary>Runs test code on a UI thread of its own and answers the message boxes it shows.</summary>
+    public static class Ui
+    {
+        public static readonly List<string> Messages = new List<string>();
+
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += delegate { CloseMessageBoxes(); };
+                timer.Start();
+                try { action(); }
+                catch (Exception e) { error = e; }
+                finally { timer.Dispose(); }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        private static void CloseMessageBoxes()
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+            {
+                if (form.GetType().Name != "MessageBoxForm") continue;
+                Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
+                form.Close();
+            }
+        }
+
+        private static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form f in forms) yield return f;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            MethodInfo m = target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            try { return m.Invoke(target, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        /// <summary>A PDF of the given pages, each a list of lines, in Helvetica.</summary>
+        public static string Pdf(string path, params string[][] pages)
+        {
+            var builder = new PdfDocumentBuilder();
+            var font = builder.AddStandard14Font(Standard14Font.Helvetica);
+            foreach (string[] lines in pages)
+            {
+                var page = builder.AddPage(UglyToad.PdfPig.Content.PageSize.A4);
+                for (int i = 0; i < lines.Length; i++)
+                    page.AddText(lines[i], 12, new UglyToad.PdfPig.Core.PdfPoint(50, 780 - 20 * i), font);
+            }
+            File.WriteAllBytes(path, builder.Build());
+            return path;
+        }
+
+        /// <summary>The main window as the program starts it, shown.</summary>
+        public static CompareDocsMain Start()
+        {
+            var main = new CompareDocsMain();
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        /// <summary>Runs a UI test with no Option-PDF.xml at first, then puts the user's back.</summary>
+        public static void WithoutSettings(Action action)
+        {
+            string backup = CompareDocsMain.OptionFile + ".bak";
+            if (File.Exists(CompareDocsMain.OptionFile)) File.Copy(CompareDocsMain.OptionFile, backup, true);
+            File.Delete(CompareDocsMain.OptionFile);
+            try { Run(action); }
+            finally
+            {
+                File.Delete(CompareDocsMain.OptionFile);
+                if (File.Exists(backup)) File.Move(backup, CompareDocsMain.OptionFile);
+            }
+        }
+
+        /// <summary>A fresh folder for one test's files.</summary>
+        public static string Folder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "cdtest-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
