@@ -233,7 +233,9 @@ namespace Acrobat
             var list = (CAcroHiliteList)hiliteList;
             var words = doc.Pages[page];
             int first = Math.Min(list.Start, words.Count);
-            return new CAcroPDTextSelect(page, first, words.Skip(first).Take(Math.Max(0, list.Count)).ToList());
+            var select = new CAcroPDTextSelect(page, first, words.Skip(first).Take(Math.Max(0, list.Count)).ToList());
+            select.Anchor = words.Count == 0 ? null : words[Math.Min(first, words.Count - 1)];
+            return select;
         }
 
         public object GetSize()
@@ -253,6 +255,7 @@ namespace Acrobat
     public class CAcroPDTextSelect
     {
         internal readonly int Page, First;
+        internal PdfWord Anchor;
         private readonly List<PdfWord> words;
         internal CAcroPDTextSelect(int page, int first, List<PdfWord> words) { Page = page; First = first; this.words = words; }
 
@@ -261,9 +264,11 @@ namespace Acrobat
         public int GetPage() { return Page; }
         public void Destroy() { }
 
+        /// <summary>The words' bounds; an empty selection is a zero-width rect where its first word would start.</summary>
         public object GetBoundingRect()
         {
-            if (words.Count == 0) return new CAcroRect();
+            if (words.Count == 0)
+                return Anchor == null ? new CAcroRect() : new CAcroRect { Left = (short)Anchor.Left, right = (short)Anchor.Left, Top = (short)Math.Ceiling(Anchor.Top), bottom = (short)Math.Floor(Anchor.Bottom) };
             return new CAcroRect
             {
                 Left = (short)Math.Floor(words.Min(w => w.Left)), right = (short)Math.Ceiling(words.Max(w => w.Right)),

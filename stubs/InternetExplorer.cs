@@ -158,12 +158,10 @@ namespace mshtml
             return SelectionStart == SelectionEnd ? new TxtRange(this, 0, 0) : new TxtRange(this, SelectionStart, SelectionEnd);
         }
 
-        /// <summary>The page's text as a browser shows it: block ends and breaks are new lines, spaces collapse.</summary>
+        /// <summary>The page's text as a browser shows it: block ends and breaks are new lines, spaces collapse; the bodies of pages one after another are one body.</summary>
         public static string PageText(string html)
         {
-            Match body = Regex.Match(html, @"<body[^>]*>(.*?)(</body>|$)", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-            if (body.Success) html = body.Groups[1].Value;
-            html = Regex.Replace(html, @"<!--.*?-->|<(script|style|head|title)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"<!--.*?-->|<!DOCTYPE[^>]*>|<(script|style|head|title)[^>]*>.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"\s+", " ");
             html = Regex.Replace(html, @"<br[^>]*>|</?(p|div|h[1-6]|li|tr|table|ul|ol|blockquote|pre|hr)\b[^>]*>", "\n", RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"</t[dh]>", " ", RegexOptions.IgnoreCase);

@@ -63,16 +63,18 @@ namespace CompareDocs.Tests
             {
                 var main = Ui.Start();
                 string temp = Path.Combine(Path.GetTempPath(), "cdtest-copy.pdf");
-                string kept = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "kept.txt");
-                File.WriteAllText(temp, "x");
-                File.WriteAllText(kept, "x");
+                string merge = Path.Combine(Path.GetTempPath(), "Merge.txt");
+                string kept = Path.Combine(Path.GetTempPath(), "cdtest-kept.txt");
+                foreach (string file in new[] { temp, merge, kept }) File.WriteAllText(file, "x");
                 var xml = new XmlDocument();
                 xml.Load(CompareDocsMain.OptionFile);
                 xml.DocumentElement.ChildNodes[1].AppendChild(xml.CreateElement("File")).InnerText = temp;
                 xml.Save(CompareDocsMain.OptionFile);
-                main.DeleteFiles("file:///" + kept, "");
+                main.DeleteFiles("file:///" + kept, "file:///" + merge);
                 Assert.False(File.Exists(temp));
+                Assert.False(File.Exists(merge));
                 Assert.True(File.Exists(kept));
+                File.Delete(kept);
                 main.Close();
             });
         }

@@ -8,6 +8,8 @@ using CompareDocs_PDF;
 using UglyToad.PdfPig.Fonts.Standard14Fonts;
 using UglyToad.PdfPig.Writer;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CompareDocs.Tests
 {
     /// <summary>Runs test code on a UI thread of its own and answers the message boxes it shows.</summary>
@@ -17,6 +19,7 @@ namespace CompareDocs.Tests
 
         public static void Run(Action action)
         {
+            Messages.Clear();
             Exception error = null;
             var thread = new Thread(() =>
             {
@@ -101,6 +104,26 @@ namespace CompareDocs.Tests
                 File.Delete(CompareDocsMain.OptionFile);
                 if (File.Exists(backup)) File.Move(backup, CompareDocsMain.OptionFile);
             }
+        }
+
+        /// <summary>File > Open with a source and processed files, through SelectDocs' own OK.</summary>
+        public static void Open(CompareDocsMain main, string source, params string[] processed)
+        {
+            // SelectDocs copies the blank Word document from Icons beside the running program,
+            // which in a test run is the test host.
+            string icons = Path.Combine(Application.StartupPath, "Icons");
+            if (!File.Exists(Path.Combine(icons, "8e77a49c.DOC")))
+            {
+                Directory.CreateDirectory(icons);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Icons", "8e77a49c.DOC"), Path.Combine(icons, "8e77a49c.DOC"), true);
+            }
+            var dlg = new SelectDocs();
+            dlg.Owner = main;
+            dlg.Show();
+            Get<TextBox>(dlg, "txtFilePath").Text = source;
+            foreach (string file in processed) Get<ListBox>(dlg, "lstFileList").Items.Add(file);
+            Call(dlg, "cmdOK_Click", null, EventArgs.Empty);
+            Application.DoEvents();
         }
 
         /// <summary>A fresh folder for one test's files.</summary>

@@ -533,16 +533,20 @@ namespace CompareDocs_PDF
 				panel4.Controls[0].Focus();
 		}
 
-		/// <summary>Deletes the temp copies: the two viewers' files when they lie in the temp folder, and every File that Option-PDF.xml lists.</summary>
+		/// <summary>
+		/// Deletes the temp copies: the two viewers' files when they are copies or merges that
+		/// SelectDocs made in the temp folder, and every File that Option-PDF.xml lists.
+		/// </summary>
 		public void DeleteFiles(string sUrl1, string sUrl2)
 		{
 			string sTemp = System.IO.Path.GetTempPath();
 			foreach (string sUrl in new string[] { sUrl1, sUrl2 })
 			{
 				string sPath = sUrl == null ? "" : sUrl.Replace("file:///", "").Replace("%20", " ");
+				string sName = System.IO.Path.GetFileName(sPath);
 				try
 				{
-					if (sPath.StartsWith(sTemp) && File.Exists(sPath))
+					if (sPath == sTemp + sName && (sName.Contains("tempPro") || sName.StartsWith("Merge.")) && File.Exists(sPath))
 					{
 						File.SetAttributes(sPath, FileAttributes.Normal);
 						File.Delete(sPath);
