@@ -17,14 +17,18 @@ namespace CompareDocs.Tests
     {
         public static readonly List<string> Messages = new List<string>();
 
+        /// <summary>Runs on every tick of the message-box timer, e.g. to press a button of a dialog.</summary>
+        public static Action OnTick;
+
         public static void Run(Action action)
         {
             Messages.Clear();
+            OnTick = null;
             Exception error = null;
             var thread = new Thread(() =>
             {
                 var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += delegate { CloseMessageBoxes(); };
+                timer.Tick += delegate { CloseMessageBoxes(); if (OnTick != null) OnTick(); };
                 timer.Start();
                 try { action(); }
                 catch (Exception e) { error = e; }
