@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -59,7 +60,7 @@ namespace CompareDocs.Tests
         {
             MethodInfo m = target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
 
         public static T Get<T>(object target, string field)
@@ -128,6 +129,63 @@ namespace CompareDocs.Tests
             foreach (string file in processed) Get<ListBox>(dlg, "lstFileList").Items.Add(file);
             Call(dlg, "cmdOK_Click", null, EventArgs.Empty);
             Application.DoEvents();
+        }
+
+        /// <summary>Answers the next file dialog with a file name.</summary>
+        public static void AnswerFileDialog(string fileName)
+        {
+            OnTick = () =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.GetType().Name != "DialogForm") continue;
+                    object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = fileName;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+                    OnTick = null;
+                    return;
+                }
+            };
+        }
+
+        /// <summary>Answers the next input box with a text.</summary>
+        public static void AnswerInputBox(string title, string text)
+        {
+            OnTick = () =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.Text != title) continue;
+                    foreach (Control c in form.Controls) if (c is TextBox) c.Text = text;
+                    foreach (Control c in form.Controls) if (c is Button && ((Button)c).DialogResult == DialogResult.OK) ((Button)c).PerformClick();
+                    OnTick = null;
+                    return;
+                }
+            };
+        }
+
+        /// <summary>Chooses a report item as a click does, and waits for its marks.</summary>
+        public static void Choose(CompareDocsMain main, int index)
+        {
+            main.ImLb.SelectedIndex = index;
+            for (int i = 0; i < 10; i++) { Thread.Sleep(20); Application.DoEvents(); }
+        }
+
+        /// <summary>The text under each painted run of a viewer, runs apart by "|".</summary>
+        public static string Marked(Control host)
+        {
+            var view = host.Controls.OfType<Stubs.TextView>().Last();
+            var sb = new System.Text.StringBuilder();
+            bool inRun = false;
+            for (int i = 0; i < view.Content.Length; i++)
+            {
+                bool painted = !view.GetBack(i).IsEmpty;
+                if (painted && !inRun && sb.Length > 0) sb.Append('|');
+                if (painted) sb.Append(view.Content[i]);
+                inRun = painted;
+            }
+            return sb.ToString();
         }
 
         /// <summary>A fresh folder for one test's files.</summary>
