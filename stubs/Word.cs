@@ -85,6 +85,15 @@ namespace Microsoft.Office.Interop.Word
             doc.View = view;
             doc.FullName = path;
             new RtfReader(doc).Read(rtf);
+            foreach (Field field in doc.FieldList)
+            {
+                try
+                {
+                    if (field.Shape != null && field.Shape.LinkFormat != null) field.Shape.LinkFormat.Update();
+                }
+                catch (Exception)
+                { }
+            }
             doc.Replace(0, 0, "");
             return doc;
         }
@@ -109,8 +118,15 @@ namespace Microsoft.Office.Interop.Word
 
         public void Activate() { }
         public void Select() { Content.Select(); }
-        public void UndoClear() { }
-        public bool Undo(ref object times) { return false; }
+        internal readonly Stack<Action> UndoList = new Stack<Action>();
+
+        public void UndoClear() { UndoList.Clear(); }
+
+        public bool Undo(ref object times)
+        {
+            for (int i = 0; i < Convert.ToInt32(times) && UndoList.Count > 0; i++) UndoList.Pop()();
+            return true;
+        }
 
         /// <summary>The Range position of a text index: each object before it adds its hidden characters.</summary>
         internal int Position(int textIndex)
@@ -335,8 +351,17 @@ namespace Microsoft.Office.Interop.Word
 
         public void Delete()
         {
-            OwnField.Document.FieldList.Remove(OwnField);
-            OwnField.Document.Replace(OwnField.TextIndex, OwnField.TextIndex + 1, "");
+            _Document doc = OwnField.Document;
+            int index = doc.FieldList.IndexOf(OwnField), at = OwnField.TextIndex;
+            doc.FieldList.Remove(OwnField);
+            doc.Replace(at, at + 1, "");
+            doc.UndoList.Push(() =>
+            {
+                doc.Replace(at, at, "\x01");
+                OwnField.TextIndex = at;
+                doc.FieldList.Insert(index, OwnField);
+                doc.Repaint();
+            });
         }
 
         /// <summary>The object's cells, rows on lines, marked cells in their colour.</summary>
@@ -354,10 +379,27 @@ namespace Microsoft.Office.Interop.Word
         public string ClassType { get { return Type; } }
         public string ProgID { get { return Type; } }
 
-        /// <summary>Embedded objects need their OLE server, which is not on this machine.</summary>
-        public object Object { get { throw new InvalidOperationException("No OLE server for " + Type + " on this machine."); } }
-        public void Activate() { throw new InvalidOperationException("No OLE server for " + Type + " on this machine."); }
-        public void Edit() { throw new InvalidOperationException("No OLE server for " + Type + " on this machine."); }
+        internal LinkFormat Link;
+
+        /// <summary>A linked object's workbook, read by the Excel stand-in; an embedded object needs an OLE server, which this machine lacks.</summary>
+        public object Object
+        {
+            get
+            {
+                NoServer();
+                object missing = System.Type.Missing;
+                return new Microsoft.Office.Interop.Excel.ApplicationClass().Workbooks.Open(Link.SourceFullName, missing, missing, missing, missing,
+                    missing, missing, missing, missing, missing, missing, missing, missing);
+            }
+        }
+
+        public void Activate() { NoServer(); }
+        public void Edit() { NoServer(); }
+
+        private void NoServer()
+        {
+            if (Link == null) throw new InvalidOperationException("No OLE server for " + Type + " on this machine.");
+        }
     }
 
     public class LinkFormat
@@ -484,6 +526,7 @@ namespace Microsoft.Office.Interop.Word
                     int q1 = code.IndexOf('"'), q2 = q1 < 0 ? -1 : code.IndexOf('"', q1 + 1);
                     if (q2 > q1) shape.LinkFormat = new LinkFormat { Document = doc, SourceFullName = code.Substring(q1 + 1, q2 - q1 - 1).Replace("\\\\", "\\") };
                 }
+                shape.OLEFormat.Link = shape.LinkFormat;
                 field.Shape = shape;
                 output.Append('\x01');
             }

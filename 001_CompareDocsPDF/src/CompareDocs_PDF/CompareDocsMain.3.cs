@@ -989,8 +989,24 @@ namespace CompareDocs_PDF
 				}
 				else if (sLabel.EndsWith(".doc") || sLabel.EndsWith(".rtf"))
 				{
+					// A position in the text with the Excel cells read in is turned back into a
+					// position in the document, or into a position in one Excel object's cells.
 					TextToMark_process = prevTextWithBellChar.Substring(iProStart, iProLen);
-					oMarker1.WordHighlight_Range(ref NewBrowseDoc, aColorIndex[iColor], iProLen, Word.WdUnits.wdCharacter, iProStart, ref TextToMark_process, iIndex);
+					int[] aPos = new int[] { iProStart, -1 };
+					int iLen = iProLen;
+					if (oEmbedExcelOfProcess != null)
+					{
+						oEmbedExcelOfProcess.ClearMaking();
+						oEmbedExcelOfProcess.GetOrgPos(ref aPos, ref iLen, aColorIndex[iColor]);
+					}
+					if (aPos[1] >= 0)
+					{
+						string sNone = "";
+						oMarker1.WordHighlight_Range(ref NewBrowseDoc, 0, 0, Word.WdUnits.wdCharacter, -1, ref sNone, iIndex);
+						oEmbedExcelOfProcess.MarkEmbedData(ref aPos[0], ref iLen, aPos[1], aColorIndex[iColor]);
+					}
+					else
+						oMarker1.WordHighlight_Range(ref NewBrowseDoc, aColorIndex[iColor], iLen, Word.WdUnits.wdCharacter, aPos[0], ref TextToMark_process, iIndex);
 				}
 				else
 				{

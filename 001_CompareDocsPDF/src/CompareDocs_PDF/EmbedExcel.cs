@@ -554,7 +554,7 @@ namespace CompareDocs_PDF
                 try
                 {
                     // Finds the last shape tagged EW or EC. Only that one gets one extra space
-                    // before its padding.
+                    // after its cells, so that its cells start where list 3 says.
                     if (((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EW") > ((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EC"))
                     {
                         iLastEImgL = ((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EW");
@@ -571,7 +571,7 @@ namespace CompareDocs_PDF
                     {
                         if (iCnt == iLastEImgL)
                         {
-                            StitchText = StitchText + orgText.Substring(i, iPosition + 1).ToString() + " " + HideChar + ((ArrayList)(object)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ');
+                            StitchText = StitchText + orgText.Substring(i, iPosition + 1).ToString() + HideChar + ((ArrayList)(object)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ') + " ";
                         }
                         else
                         {
@@ -664,7 +664,7 @@ namespace CompareDocs_PDF
                     iTextMarkStarBeforeTable = aPos[0];
                     iTextMarkEndBeforeTable = n2;
                     aPos[1] = t;
-                    iPos = iOrgPos + 1;
+                    iPos = iOrgPos;
                     n2 = iSelecLenth;
 
                 }
