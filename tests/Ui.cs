@@ -131,6 +131,9 @@ namespace CompareDocs.Tests
             Application.DoEvents();
         }
 
+        /// <summary>The filter of the last file dialog answered.</summary>
+        public static string FileDialogFilter;
+
         /// <summary>Answers the next file dialog with a file name.</summary>
         public static void AnswerFileDialog(string fileName)
         {
@@ -141,9 +144,26 @@ namespace CompareDocs.Tests
                     if (form.GetType().Name != "DialogForm") continue;
                     object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                     var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                    FileDialogFilter = ((FileDialog)dialog).Filter;
                     ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = fileName;
                     ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
                     OnTick = null;
+                    return;
+                }
+            };
+        }
+
+        /// <summary>Does something with the next dialog of a title, once it is shown.</summary>
+        public static void Answer(string title, Action<Form> answer)
+        {
+            OnTick = () =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.Text != title || !form.Visible) continue;
+                    OnTick = null;
+                    // Later, from the dialog's own loop, so that a message box it shows is answered too.
+                    form.BeginInvoke((Action)(() => answer(form)));
                     return;
                 }
             };

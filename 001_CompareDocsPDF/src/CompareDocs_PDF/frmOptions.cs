@@ -80,15 +80,15 @@ namespace Teltelor.CompareDocs
 			this.chkSkip = AddCheck(tabCompare, "S&kip text (';' between texts):", 12, 96);
 			this.txtSkip = AddText(tabCompare, 230, 96, 200, 21);
 			this.chkIgnoreSymbols = AddCheck(tabCompare, "Ignore s&ymbols (a line each, symbol=text):", 12, 124);
-			this.txtSymbols = AddText(tabCompare, 12, 148, 418, 60);
+			this.txtSymbols = AddText(tabCompare, 12, 148, 418, 40);
 			this.txtSymbols.Multiline = true;
-			this.chkIgnoreBullet = AddCheck(tabCompare, "Ignore &bullets (' ' between bullets):", 12, 216);
-			AddLabel(tabCompare, "Word, PDF:", 12, 244);
-			this.txtWordBullet = AddText(tabCompare, 110, 242, 320, 21);
-			AddLabel(tabCompare, "HTML:", 12, 270);
-			this.txtHTMLBullet = AddText(tabCompare, 110, 268, 320, 21);
-			AddLabel(tabCompare, "ASCII:", 230, 296);
-			this.txtASCIIBullet = AddText(tabCompare, 290, 294, 140, 21);
+			this.chkIgnoreBullet = AddCheck(tabCompare, "Ignore &bullets (' ' between bullets):", 12, 196);
+			AddLabel(tabCompare, "Word, PDF:", 12, 224);
+			this.txtWordBullet = AddText(tabCompare, 110, 222, 320, 21);
+			AddLabel(tabCompare, "HTML:", 12, 250);
+			this.txtHTMLBullet = AddText(tabCompare, 110, 248, 320, 21);
+			AddLabel(tabCompare, "ASCII:", 12, 276);
+			this.txtASCIIBullet = AddText(tabCompare, 110, 274, 320, 21);
 			TabPage tabFilter = AddPage("Filters");
 			this.chkPageHeader = AddCheck(tabFilter, "Ignore page numbers in the &header", 12, 12);
 			this.chkPageFooter = AddCheck(tabFilter, "Ignore page numbers in the &footer", 12, 36);
@@ -117,15 +117,15 @@ namespace Teltelor.CompareDocs
 			}
 			TabPage tabMail = AddPage("Mail");
 			AddLabel(tabMail, "&From:", 12, 14);
-			this.txtFrom = AddText(tabMail, 130, 12, 300, 21);
+			this.txtFrom = AddText(tabMail, 160, 12, 270, 21);
 			AddLabel(tabMail, "Mail &server (host:port):", 12, 40);
-			this.txtMailServer = AddText(tabMail, 130, 38, 300, 21);
+			this.txtMailServer = AddText(tabMail, 160, 38, 270, 21);
 			AddLabel(tabMail, "&Account:", 12, 66);
-			this.txtAccount = AddText(tabMail, 130, 64, 300, 21);
+			this.txtAccount = AddText(tabMail, 160, 64, 270, 21);
 			AddLabel(tabMail, "&Password:", 12, 92);
-			this.txtPassword = AddText(tabMail, 130, 90, 300, 21);
+			this.txtPassword = AddText(tabMail, 160, 90, 270, 21);
 			this.txtPassword.PasswordChar = '*';
-			this.chkBcc = AddCheck(tabMail, "&Bcc to the sender", 130, 118);
+			this.chkBcc = AddCheck(tabMail, "&Bcc to the sender", 160, 118);
 			AddLabel(tabMail, "Si&gnature:", 12, 148);
 			this.txtSignature = AddText(tabMail, 12, 168, 418, 120);
 			this.txtSignature.Multiline = true;
@@ -162,7 +162,7 @@ namespace Teltelor.CompareDocs
 		{
 			System.Windows.Forms.CheckBox chk = new System.Windows.Forms.CheckBox();
 			chk.Location = new System.Drawing.Point(x, y);
-			chk.Size = new System.Drawing.Size(215, 20);
+			chk.AutoSize = true;
 			chk.Text = sText;
 			parent.Controls.Add(chk);
 			return chk;
@@ -181,7 +181,7 @@ namespace Teltelor.CompareDocs
 		{
 			System.Windows.Forms.Label lbl = new System.Windows.Forms.Label();
 			lbl.Location = new System.Drawing.Point(x, y);
-			lbl.Size = new System.Drawing.Size(Math.Max(110, TextRenderer.MeasureText(sText, this.Font).Width + 10), 16);
+			lbl.AutoSize = true;
 			lbl.Text = sText;
 			parent.Controls.Add(lbl);
 		}

@@ -175,8 +175,8 @@ namespace CompareDocs_PDF
                         {//print pdf file
                             // Each dialog starts from page 1.
                             pg_start = 1;
-                            int pg_all = ofrmMain.oPDFApp.PDF_Page_count;
-                            Print_pdfOptions oPrint_Option = new Print_pdfOptions(this, ofrmMain.oPDFApp.PDF_Page_count, "Print Process File");
+                            int pg_all = ofrmMain.oPDFAppForProcess.PDF_Page_count;
+                            Print_pdfOptions oPrint_Option = new Print_pdfOptions(this, ofrmMain.oPDFAppForProcess.PDF_Page_count, "Print Process File");
 
                             oPrint_Option.ShowDialog();
                             // Print only when bPrintClient is true after the options dialog
