@@ -96,6 +96,7 @@ namespace Acrobat
     {
         public string Entry;
         public double Left, Top, Right, Bottom;
+        public int ViewStart;
     }
 
     [ProgId("AcroExch.PDDoc")]
@@ -164,26 +165,32 @@ namespace Acrobat
         public object GetJSObject() { return new JSObject(this); }
         public bool Close() { return true; }
 
-        /// <summary>The view's text: each page's word entries, pages apart by a blank line.</summary>
+        /// <summary>Where each page ends in the view's text, after its blank line.</summary>
+        private readonly List<int> pageEnds = new List<int>();
+
+        /// <summary>The view's text: each page's word entries, pages apart by a blank line; notes where each word stands in it.</summary>
         internal string ViewText()
         {
             var sb = new StringBuilder();
+            pageEnds.Clear();
             foreach (var page in Pages)
             {
-                foreach (PdfWord word in page) sb.Append(word.Entry.Replace("\r\n", "\n"));
+                foreach (PdfWord word in page)
+                {
+                    word.ViewStart = sb.Length;
+                    sb.Append(word.Entry.Replace("\r\n", "\n"));
+                }
                 sb.Append('\n');
+                pageEnds.Add(sb.Length);
             }
             return sb.ToString();
         }
 
+        /// <summary>Where word (or the end of the page, past its last word) of page stands in the view's text.</summary>
         internal int ViewOffset(int page, int word)
         {
-            int offset = 0;
-            for (int p = 0; p < page && p < Pages.Count; p++)
-                offset += Pages[p].Sum(w => w.Entry.Replace("\r\n", "\n").Length) + 1;
-            if (page < Pages.Count)
-                offset += Pages[page].Take(word).Sum(w => w.Entry.Replace("\r\n", "\n").Length);
-            return offset;
+            if (page >= Pages.Count) return pageEnds.Count == 0 ? 0 : pageEnds[pageEnds.Count - 1];
+            return word < Pages[page].Count ? Pages[page][word].ViewStart : pageEnds[page] - 1;
         }
 
         internal List<Annotation> Squares(int page)
@@ -206,7 +213,7 @@ namespace Acrobat
                         PdfWord word = Pages[page][w];
                         double x = (word.Left + word.Right) / 2, y = (word.Top + word.Bottom) / 2;
                         if (x >= rect[0] && x <= rect[2] && y <= rect[1] && y >= rect[3])
-                            AVDoc.View.SetBack(ViewOffset(page, w), word.Entry.TrimEnd().Length, Color.Cyan);
+                            AVDoc.View.SetBack(word.ViewStart, word.Entry.TrimEnd().Length, Color.Cyan);
                     }
                 }
         }

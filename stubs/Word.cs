@@ -148,8 +148,12 @@ namespace Microsoft.Office.Interop.Word
 
         internal void SetHighlight(int start, int end, WdColorIndex colour)
         {
-            for (int i = TextIndex(start); i < TextIndex(end) && i < highlight.Length; i++) highlight[i] = colour;
-            Repaint();
+            for (int i = TextIndex(start); i < TextIndex(end) && i < highlight.Length; i++)
+            {
+                highlight[i] = colour;
+                if (View != null)
+                    View.SetBack(displayIndex[i], 1, colour == WdColorIndex.wdNoHighlight ? Color.Empty : ColourOf(colour));
+            }
         }
 
         internal WdColorIndex GetHighlight(int position)

@@ -137,49 +137,43 @@ namespace CompareDocs.Tests
         /// <summary>Answers the next file dialog with a file name.</summary>
         public static void AnswerFileDialog(string fileName)
         {
-            OnTick = () =>
+            AnswerFirst(form => form.GetType().Name == "DialogForm", form =>
             {
-                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
-                {
-                    if (form.GetType().Name != "DialogForm") continue;
-                    object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                    var flags = BindingFlags.NonPublic | BindingFlags.Instance;
-                    FileDialogFilter = ((FileDialog)dialog).Filter;
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = fileName;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
-                    OnTick = null;
-                    return;
-                }
-            };
+                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                FileDialogFilter = ((FileDialog)dialog).Filter;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = fileName;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+            });
         }
 
         /// <summary>Does something with the next dialog of a title, once it is shown.</summary>
         public static void Answer(string title, Action<Form> answer)
         {
-            OnTick = () =>
-            {
-                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
-                {
-                    if (form.Text != title || !form.Visible) continue;
-                    OnTick = null;
-                    // Later, from the dialog's own loop, so that a message box it shows is answered too.
-                    form.BeginInvoke((Action)(() => answer(form)));
-                    return;
-                }
-            };
+            AnswerFirst(form => form.Text == title && form.Visible, answer);
         }
 
         /// <summary>Answers the next input box with a text.</summary>
         public static void AnswerInputBox(string title, string text)
         {
+            Answer(title, form =>
+            {
+                foreach (Control c in form.Controls) if (c is TextBox) c.Text = text;
+                foreach (Control c in form.Controls) if (c is Button && ((Button)c).DialogResult == DialogResult.OK) ((Button)c).PerformClick();
+            });
+        }
+
+        /// <summary>Answers the first open form that matches, once.</summary>
+        private static void AnswerFirst(Func<Form, bool> match, Action<Form> answer)
+        {
             OnTick = () =>
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (form.Text != title) continue;
-                    foreach (Control c in form.Controls) if (c is TextBox) c.Text = text;
-                    foreach (Control c in form.Controls) if (c is Button && ((Button)c).DialogResult == DialogResult.OK) ((Button)c).PerformClick();
+                    if (!match(form)) continue;
                     OnTick = null;
+                    // Later, from the dialog's own loop, so that a message box it shows is answered too.
+                    form.BeginInvoke((Action)(() => answer(form)));
                     return;
                 }
             };

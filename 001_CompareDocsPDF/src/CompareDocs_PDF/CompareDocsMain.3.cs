@@ -65,13 +65,8 @@ namespace CompareDocs_PDF
 		/// <summary>Reads the preferences; a missing file or element takes its default, and a missing file is written.</summary>
 		public void ReadPreferences()
 		{
-			XmlDocument xmld = new XmlDocument();
 			bool bExists = File.Exists(OptionFile);
-			if (bExists)
-				xmld.Load(OptionFile);
-			else
-				xmld.LoadXml("<CompareDocsPDF><Preferences /><Files /></CompareDocsPDF>");
-			XmlNode p = xmld.DocumentElement.ChildNodes[0];
+			XmlNode p = OptionDocument().DocumentElement.ChildNodes[0];
 			bIgnoreCase = PrefBool(p, "IgnoreCase", false);
 			bSkip = PrefBool(p, "Skip", false);
 			sTextToSkip = PrefText(p, "TextToSkip", "");
@@ -125,11 +120,7 @@ namespace CompareDocs_PDF
 		/// <summary>Writes the preferences as the first child of Option-PDF.xml, keeping the File list.</summary>
 		public void WritePreferences()
 		{
-			XmlDocument xmld = new XmlDocument();
-			if (File.Exists(OptionFile))
-				xmld.Load(OptionFile);
-			else
-				xmld.LoadXml("<CompareDocsPDF><Preferences /><Files /></CompareDocsPDF>");
+			XmlDocument xmld = OptionDocument();
 			XmlElement p = xmld.CreateElement("Preferences");
 			AddPref(p, "IgnoreCase", bIgnoreCase);
 			AddPref(p, "Skip", bSkip);
@@ -169,6 +160,17 @@ namespace CompareDocs_PDF
 			AddPref(p, "Bcc", bBcc);
 			xmld.DocumentElement.ReplaceChild(p, xmld.DocumentElement.ChildNodes[0]);
 			xmld.Save(OptionFile);
+		}
+
+		/// <summary>Option-PDF.xml as it is, or an empty one: no preferences, no files.</summary>
+		private static XmlDocument OptionDocument()
+		{
+			XmlDocument xmld = new XmlDocument();
+			if (File.Exists(OptionFile))
+				xmld.Load(OptionFile);
+			else
+				xmld.LoadXml("<CompareDocsPDF><Preferences /><Files /></CompareDocsPDF>");
+			return xmld;
 		}
 
 		private static string PrefText(XmlNode p, string sName, string sDefault)
@@ -970,10 +972,7 @@ namespace CompareDocs_PDF
 			this.Cursor = Cursors.WaitCursor;
 			try
 			{
-				oPDFApp.orgTextWithBellChar = orgTextWithBellChar;
-				string sSrcMark = orgTextWithBellChar.Substring(iSrcStart, iSrcLen);
-				oPDFApp.ClearAnnotation();
-				oPDFApp.HighLightPDF(iSrcStart, iSrcLen, ref sSrcMark);
+				MarkPDF(oPDFApp, orgTextWithBellChar, iSrcStart, iSrcLen);
 			}
 			catch
 			{ }
@@ -982,10 +981,7 @@ namespace CompareDocs_PDF
 				string sLabel = sProcessedLabel.ToLower();
 				if (sLabel.EndsWith(".pdf"))
 				{
-					oPDFAppForProcess.orgTextWithBellChar = prevTextWithBellChar;
-					string sProMark = prevTextWithBellChar.Substring(iProStart, iProLen);
-					oPDFAppForProcess.ClearAnnotation();
-					oPDFAppForProcess.HighLightPDF(iProStart, iProLen, ref sProMark);
+					MarkPDF(oPDFAppForProcess, prevTextWithBellChar, iProStart, iProLen);
 				}
 				else if (sLabel.EndsWith(".doc") || sLabel.EndsWith(".rtf"))
 				{
@@ -1016,6 +1012,15 @@ namespace CompareDocs_PDF
 			catch
 			{ }
 			this.Cursor = Cursors.Default;
+		}
+
+		/// <summary>Marks [iStart, iStart+iLength) of a PDF's text in its view, its previous marks cleared.</summary>
+		private static void MarkPDF(PDFApp oApp, string sTextWithBellChar, int iStart, int iLength)
+		{
+			oApp.orgTextWithBellChar = sTextWithBellChar;
+			string sMark = sTextWithBellChar.Substring(iStart, iLength);
+			oApp.ClearAnnotation();
+			oApp.HighLightPDF(iStart, iLength, ref sMark);
 		}
 
 		/// <summary>Clears every mark in both documents.</summary>
