@@ -46,8 +46,15 @@ namespace CompareDocs.Tests
                 Assert.False(Ui.Get<MenuItem>(main, "mnuToolbar").Checked);
                 Ui.Call(main, "tbrMain_ButtonClick", null, new ToolBarButtonClickEventArgs(Ui.Get<ToolBarButton>(main, "tbrbtnSummaryReport")));
                 Assert.False(Ui.Get<Panel>(main, "panel2").Visible);
+                int across = Ui.Get<Panel>(main, "panel1").Height;
                 Ui.Call(main, "mnuSplitter_Click", null, null);
                 Assert.Equal(DockStyle.Top, main.groupbox_org.Dock);
+                Assert.InRange(main.groupbox_mod.Height, across / 2 - 10, across / 2);
+                Assert.InRange(Ui.Get<Splitter>(main, "splitter1").Height, 1, 10);
+                Ui.Call(main, "mnuSplitter_Click", null, null);
+                Assert.Equal(DockStyle.Left, main.groupbox_org.Dock);
+                Assert.InRange(Ui.Get<Splitter>(main, "splitter1").Width, 1, 10);
+                Assert.Equal(across, main.groupbox_mod.Height);
                 Ui.Call(main, "mnuOpen_Select", null, null);
                 Assert.NotEqual("", main.panMessage.Text);
                 Ui.Call(main, "mnuMain_MouseLeave", null, null);

@@ -159,9 +159,14 @@ namespace CompareDocs.Tests
                 main.ZoomPDF("150%");
                 var view = main.panel4.Controls.OfType<Stubs.TextView>().Single();
                 Assert.Equal(1.5f, Ui.Get<float>(view, "zoom"));
-                main.ZoomPDF("big");
+                var zoom = Ui.Get<ComboBox>(main, "cboZoom");
+                zoom.Text = "big";
+                // The message takes the focus from the box, whose LostFocus must then find a right zoom.
+                string whileShown = null;
+                Ui.OnTick = () => { Ui.OnTick = null; whileShown = zoom.Text; };
+                Ui.Call(main, "cboZoom_KeyDown", zoom, new KeyEventArgs(Keys.Enter));
+                Assert.Equal("150%", whileShown);
                 Assert.Equal("Please enter a zoom from 10% to 500%.", Ui.Messages.Single());
-                Assert.Equal("150%", Ui.Get<ComboBox>(main, "cboZoom").Text);
                 main.Close();
             });
         }

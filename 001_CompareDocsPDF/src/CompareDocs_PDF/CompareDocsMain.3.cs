@@ -459,6 +459,7 @@ namespace CompareDocs_PDF
 			mnuSplitter.Checked = !mnuSplitter.Checked;
 			groupbox_org.Dock = mnuSplitter.Checked ? DockStyle.Top : DockStyle.Left;
 			splitter1.Dock = groupbox_org.Dock;
+			splitter1.Size = new Size(4, 4);	// a thin bar across or down; Mono keeps the size it had
 			if (mnuSplitter.Checked)
 				groupbox_org.Height = panel1.Height / 2;
 			else
@@ -1179,8 +1180,8 @@ namespace CompareDocs_PDF
 			int iPercent;
 			if (!int.TryParse(sZoom.Trim().TrimEnd('%').Trim(), out iPercent) || iPercent < 10 || iPercent > 500)
 			{
+				cboZoom.Text = iZoom + "%";	// before the message takes the focus, so that LostFocus finds a right zoom
 				MessageBox.Show("Please enter a zoom from 10% to 500%.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				cboZoom.Text = iZoom + "%";
 				return;
 			}
 			iZoom = iPercent;
