@@ -124,8 +124,10 @@ namespace CompareDocs.Tests
                 Assert.Equal("Please select the file to print!", Ui.Messages.Last());
                 Check(print, "optPrintClient", true);
                 Check(print, "optPrintProcess", true);
+                Form pages = null;
                 Ui.Answer("Print Source File", form =>
                 {
+                    pages = form;
                     Ui.Get<RadioButton>(form, "optPages").Checked = true;
                     Ui.Get<TextBox>(form, "txtFrom").Text = "2";
                     Ui.Get<TextBox>(form, "txtTo").Text = "3";
@@ -135,6 +137,10 @@ namespace CompareDocs.Tests
                 });
                 Ui.Call(print, "Print_Click", null, EventArgs.Empty);
                 Assert.Equal("Please enter a page range from 1 to 2.", Ui.Messages.Last());
+                // Disposed once it has answered: left to the finalizer, it used a released font.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.True(pages.IsDisposed);
                 Ui.Call(main, "mnuPrintSR_Click", null, null);
                 string printed = File.ReadAllText(Stubs.PrintOut.FilePath);
                 Assert.Contains("=== file:///" + txt + " (all pages)", printed);

@@ -190,6 +190,7 @@ namespace CompareDocs_PDF
                             // Reset so the source-file dialog below starts from false and prints
                             // only if confirmed again.
                             bPrintClient = false;
+                            oPrint_Option.Dispose();
                             oPrint_Option = null;
                         }
 					}
@@ -211,6 +212,7 @@ namespace CompareDocs_PDF
                         ofrmMain.oPDFApp.oAVDoc.PrintPages(pg_start-1, pg_end-1, 2, 1, 0);
                     }
                     bPrintClient = false;
+                    oPrint_Option.Dispose();
                     oPrint_Option = null;
 				}
 				this.Close();
