@@ -82,7 +82,7 @@ namespace CompareDocs.Tests
                     Ui.Answer("Send Mail", form => { Ui.Get<TextBox>(form, "txtTo").Text = to; Click(form, "cmdSend"); Click(form, "cmdCancel"); });
                     Ui.Call(main, "mnuMail_Click", null, null);
                 };
-                send("", "127.0.0.1:" + port);
+                send(" ", "127.0.0.1:" + port);
                 send("lead@example.com", "");
                 server.Stop();
                 send("lead@example.com", "127.0.0.1:" + port);
@@ -94,10 +94,20 @@ namespace CompareDocs.Tests
                 server = new Stubs.SmtpServer(port, mailbox);
                 server.Start();
                 new Thread(() => { try { server.Serve(); } catch { } }) { IsBackground = true }.Start();
-                send("lead@example.com", "127.0.0.1:" + port);
+                main.Signature = "Regards, café";
+                // A zone whose offset is not a whole number of hours.
+                Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+                TimeZoneInfo.ClearCachedData();
+                TimeSpan offset;
+                try { send("boss@example.com; lead@example.com", "127.0.0.1:" + port); offset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now); }
+                finally { Environment.SetEnvironmentVariable("TZ", null); TimeZoneInfo.ClearCachedData(); }
                 Assert.Equal("The mail has been sent.", Ui.Messages.Last());
                 string mail = File.ReadAllText(mailbox);
-                Assert.Contains("RCPT TO <lead@example.com> <qa@example.com>", mail);
+                Assert.Contains("RCPT TO <boss@example.com> <lead@example.com> <qa@example.com>", mail);
+                Assert.Contains("Regards, café", mail);
+                Assert.Contains("Content-Type: text/plain; charset=utf-8", mail);
+                string date = mail.Split('\n').First(l => l.StartsWith("Date: ")).Trim();
+                Assert.EndsWith(" " + offset.ToString((offset < TimeSpan.Zero ? "\\-" : "\\+") + "hhmm"), date);
                 Assert.Contains("Subject: Summary Report: [" + pdf + "][" + txt + "]", mail);
                 Assert.Contains("2\tData missing in Processed file\t1\tfew\t", mail);
                 main.Close();

@@ -39,7 +39,7 @@ namespace Stubs
         {
             using (TcpClient client = listener.AcceptTcpClient())
             {
-                var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                var reader = new StreamReader(client.GetStream(), new UTF8Encoding(false));
                 var writer = new StreamWriter(client.GetStream(), Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true };
                 writer.WriteLine("220 localhost SMTP stand-in");
                 string from = null;

@@ -22,7 +22,7 @@ namespace CompareDocs_PDF.MailClient
 			{
 				NetworkStream oStream = oClient.GetStream();
 				srReply = new StreamReader(oStream, Encoding.ASCII);
-				swCommand = new StreamWriter(oStream, Encoding.ASCII);
+				swCommand = new StreamWriter(oStream, new UTF8Encoding(false));
 				swCommand.NewLine = "\r\n";
 				Command(null, 220);
 				Command("EHLO " + System.Environment.MachineName, 250);
@@ -45,8 +45,9 @@ namespace CompareDocs_PDF.MailClient
 				if (aCc.Length > 0)
 					sbMessage.Append("Cc: " + string.Join(", ", aCc) + "\r\n");
 				sbMessage.Append("Subject: " + sSubject + "\r\n");
-				sbMessage.Append("Date: " + DateTime.Now.ToString("ddd, dd MMM yyyy HH:mm:ss zz00", System.Globalization.CultureInfo.InvariantCulture) + "\r\n");
-				sbMessage.Append("MIME-Version: 1.0\r\nContent-Type: text/plain; charset=us-ascii\r\n\r\n");
+				string sDate = DateTime.Now.ToString("ddd, dd MMM yyyy HH:mm:ss zzz", System.Globalization.CultureInfo.InvariantCulture);
+				sbMessage.Append("Date: " + sDate.Remove(sDate.Length - 3, 1) + "\r\n");	// +hh:mm as +hhmm
+				sbMessage.Append("MIME-Version: 1.0\r\nContent-Type: text/plain; charset=utf-8\r\nContent-Transfer-Encoding: 8bit\r\n\r\n");
 				foreach (string sLine in sBody.Replace("\r\n", "\n").Split('\n'))
 					sbMessage.Append((sLine.StartsWith(".") ? "." : "") + sLine + "\r\n");
 				swCommand.Write(sbMessage.ToString());

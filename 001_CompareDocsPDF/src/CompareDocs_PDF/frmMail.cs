@@ -76,7 +76,7 @@ namespace Teltelor.CompareDocs
 
 		private static string[] Addresses(string sList)
 		{
-			return sList.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries);
+			return Array.FindAll(Array.ConvertAll(sList.Split(';', ','), sTo => sTo.Trim()), sTo => sTo.Length > 0);
 		}
 
 		private void cmdSend_Click(object sender, System.EventArgs e)
