@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using CompareDocs_PDF;
@@ -82,7 +83,17 @@ namespace CompareDocs.Tests
                 Assert.False(File.Exists(merge));
                 Assert.True(File.Exists(kept));
                 File.Delete(kept);
+
+                // A processed PDF opened after a Word file: its copy is recorded, and the exit deletes it.
+                string dir = Ui.Folder();
+                string rtf = Path.Combine(dir, "processed.rtf");
+                File.WriteAllText(rtf, @"{\rtf1\ansi\pard The quick brown fox\par}");
+                var before = Directory.GetFiles(Path.GetTempPath(), "*tempPro.pdf");
+                Ui.Open(main, OpenTests.SourcePdf(dir), rtf);
+                Ui.Open(main, Path.Combine(dir, "source.pdf"), Ui.Pdf(Path.Combine(dir, "processed.pdf"), new[] { "The quick brown fox" }));
+                string copy = Directory.GetFiles(Path.GetTempPath(), "*tempPro.pdf").Except(before).Single();
                 main.Close();
+                Assert.False(File.Exists(copy));
             });
         }
     }

@@ -816,15 +816,15 @@ namespace CompareDocs_PDF
 							string sPath=sBrowserDoc.Substring(sBrowserDoc.IndexOf("///")+3).Replace("%20"," ").Replace("/","\\");;
 							if(File.Exists(sPath))
 								File.Delete(sPath);
-							if(ProcessFilePath.ToString().ToLower().EndsWith(".doc") || ProcessFilePath.ToString().ToLower().EndsWith(".rtf") )
+							if(ProcessFilePath.ToString().ToLower().EndsWith(".doc") || ProcessFilePath.ToString().ToLower().EndsWith(".rtf") || ProcessFilePath.ToString().ToLower().EndsWith(".pdf") )
 							{
 								WriteXML(ProcessFilePath.ToString(),sPath);
 
 							}
 							else
 							{
-								// An empty current name still appends a File element with empty
-								// text.
+								// A text or HTML file has no copy to record: an empty current name
+								// appends a File element with empty text.
 								WriteXML("",sPath);
 							}
 
