@@ -15,26 +15,28 @@ namespace CompareDocs.Tests
         {
             string dir = Ui.Folder();
             string csv = Path.Combine(dir, "prices.csv");
-            File.WriteAllText(csv, "Apples,10,red\nPears,20,green\nPlums,30,blue\n");
+            File.WriteAllText(csv, "Apples,10,red\nPears,20,green\nPlums,30,blue\nKiwis,50,brown\nLimes,60,yellow\nFigs,40,3800\nEast,210,7300\n");
             string rtf = Path.Combine(dir, "prices.rtf");
             File.WriteAllText(rtf, @"{\rtf1\ansi\pard Price list for the spring season of this year.\par
-{\field{\*\fldinst LINK Excel.Sheet.8 """ + csv + @""" ""Sheet1!R1C1:R3C3"" \\a \\f 4 \\h }{\fldrslt prices}}\par
+{\field{\*\fldinst LINK Excel.Sheet.8 """ + csv + @""" ""Sheet1!R1C1:R7C3"" \\a \\f 4 \\h }{\fldrslt prices}}\par
 All prices are in dollars per kilo and may change.\par}");
             string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Price list for the spring season of this month.",
-                "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "All prices are in dollars per kilo and may vary." });
+                "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "Kiwis 50 brown", "Limes 60 yellow", "Figs 40 3850", "West 210 7300", "All prices are in dollars per kilo and may vary." });
             Ui.Run(() =>
             {
                 var main = Ui.Start();
                 Ui.Open(main, pdf, rtf);
                 Ui.Call(main, "Compare");
                 Assert.Equal(new[] { "Source: \"month. Bananas\" Processed: \"year. Apples\"", "Source: \"35\" Processed: \"30\"",
-                    "Source: \"vary.\" Processed: \"change.\"" }, Enumerable.Range(0, main.ImLb.Count).Select(i => main.ImLb.GetText(i).Split(new[] { " - " }, 2, StringSplitOptions.None)[1]));
+                    "Source: \"3850 West\" Processed: \"3800 East\"", "Source: \"vary.\" Processed: \"change.\"" }, Enumerable.Range(0, main.ImLb.Count).Select(i => main.ImLb.GetText(i).Split(new[] { " - " }, 2, StringSplitOptions.None)[1]));
                 Ui.Choose(main, 0);
                 Assert.Equal("year.\n|Apples", Ui.Marked(main.browProcessed));
                 Ui.Choose(main, 1);
                 Assert.Equal("30", Ui.Marked(main.browProcessed));
                 Assert.Contains("Plums | 30 | blue", ((Stubs.TextView)main.browProcessed.Controls[0]).Content);
                 Ui.Choose(main, 2);
+                Assert.Equal("3800|East", Ui.Marked(main.browProcessed));
+                Ui.Choose(main, 3);
                 Assert.Equal("change.", Ui.Marked(main.browProcessed));
                 main.Close();
             });

@@ -963,6 +963,7 @@ namespace CompareDocs_PDF
                 }
                 catch { }
                 sStartCol = iEndColString1.ToString() + iRowNoEnd.ToString();
+                iEndCol1 = (char)(iEndColString1[0] + iCountOfTab);	// the last row's tabs count from its first column
                 sEndCol = iEndCol1.ToString() + iRowNoEnd;
                 HighlightCellRange(wb, ref sStartCol, ref sEndCol, ref iTempForMarkColor);
             }
