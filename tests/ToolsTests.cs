@@ -183,6 +183,7 @@ namespace CompareDocs.Tests
                 Ui.Call(main, "cboZoom_KeyDown", zoom, new KeyEventArgs(Keys.Enter));
                 Assert.Equal("150%", whileShown);
                 Assert.Equal("Please enter a zoom from 10% to 500%.", Ui.Messages.Single());
+                Assert.Equal("150%", zoom.Text);
                 main.Close();
             });
         }
