@@ -114,6 +114,21 @@ namespace CompareDocs.Tests
         }
 
         [Fact]
+        public void IgnoredSymbolsAreEachReplacedOnceLeftToRight()
+        {
+            Ui.Run(() =>
+            {
+                var main = new CompareDocsMain();
+                main.PDFSymbol = new[,] { { "--", " - " }, { "-", " - " } };
+                // Once both symbols have no match left, the dash of the first replacement is not replaced again.
+                object[] args = { new StringBuilder("a--b c-d") };
+                Ui.Call(main, "ReplaceSymbols", args);
+                Assert.Equal("a - b c - d", args[0].ToString());
+                main.Dispose();
+            });
+        }
+
+        [Fact]
         public void FiltersTurnWhatIsNotComparedIntoSpacesKeepingEveryOffset()
         {
             var general = new General();

@@ -451,7 +451,7 @@ namespace CompareDocs_PDF
             {
                 for (int j = i + 1; j < aIndex.Length; j++)
                 {
-                    if (aIndex[i] == aIndex[j])
+                    if (aIndex[i] == aIndex[j] && aIndex[i] != -1)
                     {
                         // When two symbols start at the same spot, the longer one keeps the
                         // position and the shorter one looks for its next match past the longer
