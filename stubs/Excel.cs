@@ -191,7 +191,7 @@ namespace Microsoft.Office.Interop.Excel
         public Range RangeSelection { get { return sheet.Selected; } }
     }
 
-    public class Range
+    public class Range : System.Collections.IEnumerable
     {
         private readonly Worksheet sheet;
         private readonly int row1, column1, row2, column2;
@@ -207,6 +207,12 @@ namespace Microsoft.Office.Interop.Excel
         public Range Cells { get { return this; } }
         public Range MergeArea { get { return new Range(sheet, row1, column1, row1, column1); } }
         public Interior Interior { get { return new Interior(sheet, this); } }
+
+        /// <summary>Each cell of the range, as a range of its own.</summary>
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            foreach (var cell in Each()) yield return new Range(sheet, cell.Item1, cell.Item2, cell.Item1, cell.Item2);
+        }
 
         internal IEnumerable<Tuple<int, int>> Each()
         {

@@ -5,6 +5,7 @@ using System.Linq;
 using CompareDocs;
 using CompareDocs_PDF;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace CompareDocs.Tests
 {
@@ -22,6 +23,10 @@ namespace CompareDocs.Tests
 All prices are in dollars per kilo and may change.\par}");
             string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Price list for the spring season of this month.",
                 "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "Kiwis 50 brown", "Limes 60 yellow", "Figs 40 3850", "West 210 7300", "All prices are in dollars per kilo and may vary." });
+            // The sheet's own fill on A1, which a mark covers and its clearing gives back.
+            var book = new Excel.ApplicationClass().Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
+            book.Application.get_Range("A1", "A1").Interior.ColorIndex = 10;
+            book.Save();
             Ui.Run(() =>
             {
                 var main = Ui.Start();
@@ -32,12 +37,13 @@ All prices are in dollars per kilo and may change.\par}");
                 Ui.Choose(main, 0);
                 Assert.Equal("year.\n|Apples", Ui.Marked(main.browProcessed));
                 Ui.Choose(main, 1);
-                Assert.Equal("30", Ui.Marked(main.browProcessed));
+                Assert.Equal("Apples|30", Ui.Marked(main.browProcessed));
                 Assert.Contains("Plums | 30 | blue", ((Stubs.TextView)main.browProcessed.Controls[0]).Content);
                 Ui.Choose(main, 2);
-                Assert.Equal("3800|East", Ui.Marked(main.browProcessed));
+                Assert.Equal("Apples|3800|East", Ui.Marked(main.browProcessed));
                 Ui.Choose(main, 3);
-                Assert.Equal("change.", Ui.Marked(main.browProcessed));
+                Assert.Equal("Apples|change.", Ui.Marked(main.browProcessed));
+                Assert.Equal(10, book.Application.Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true).Application.get_Range("A1", "A1").Interior.ColorIndex);
                 main.Close();
             });
         }

@@ -1158,7 +1158,8 @@ namespace CompareDocs_PDF
             }
         }
         /// <summary>
-        /// Removes the last highlight in the Word text and in cells A1:AZ255 of the marked object.
+        /// Removes the last highlight in the Word text and in the cells of the marked object, whose
+        /// own colours come back.
         /// Returns true only when there was a marking to clear and no exception was raised.
         /// </summary>
         public bool ClearMaking()
@@ -1196,7 +1197,7 @@ namespace CompareDocs_PDF
                     {
                         wb = ActivateEmbeddedExcelObject(iPreviousMarkObjectNo, ref d, ref ofrmMain); 
                     }
-                    wb.Application.get_Range("A1", "Az255").Cells.Interior.ColorIndex = Excel.XlColorIndex.xlColorIndexNone;
+                    RestoreCellColours(wb);
                     if (fSingleCell == 1)
                     {
                         wb.Save();

@@ -39,7 +39,24 @@ namespace CompareDocs
 		/// <summary>Colours the cells sStartCell to sEndCell, e.g. "B2" to "C4", with an Excel colour index.</summary>
 		public void HighlightCellRange(Excel.Workbook wb, ref string sStartCell, ref string sEndCell, ref int iExcelColorIndex)
 		{
-			wb.Application.get_Range(sStartCell, sEndCell).Interior.ColorIndex = iExcelColorIndex;
+			Excel.Range oRange = wb.Application.get_Range(sStartCell, sEndCell);
+			foreach (Excel.Range oCell in oRange.Cells)
+				aMarkedCells.Add(new object[] { oCell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing), oCell.Interior.ColorIndex });
+			oRange.Interior.ColorIndex = iExcelColorIndex;
+		}
+
+		/// <summary>Each cell coloured since the last clearing, as its address and the colour index it had before.</summary>
+		private System.Collections.ArrayList aMarkedCells = new System.Collections.ArrayList();
+
+		/// <summary>Gives each cell coloured since the last clearing its own colour back, the last coloured first.</summary>
+		public void RestoreCellColours(Excel.Workbook wb)
+		{
+			for (int i = aMarkedCells.Count - 1; i >= 0; i--)
+			{
+				object[] oCell = (object[])aMarkedCells[i];
+				wb.Application.get_Range(oCell[0], oCell[0]).Interior.ColorIndex = oCell[1];
+			}
+			aMarkedCells.Clear();
 		}
 
 		/// <summary>The Excel palette index of a Word highlight colour index; 0 (no highlight) is no colour.</summary>
