@@ -565,7 +565,8 @@ namespace CompareDocs_PDF
 						// Clearing the processed Document
 						object Url = "about:blank";
 						object NullVal = null;
-						ofrmMain.browProcessed.Dispose();
+						if(ofrmMain.browProcessed!=null)
+							ofrmMain.browProcessed.Dispose();
 						ofrmMain.InitBrowProcessed();
 						ofrmMain.browProcessed.Navigate2(ref Url, ref NullVal, ref NullVal, ref NullVal, ref NullVal);
 						
@@ -581,7 +582,8 @@ namespace CompareDocs_PDF
 					o1=null;
 					oWordDoc="about:blank";
 					ofrmMain.NewWddoc=null;
-					ofrmMain.browProcessed.Dispose();
+					if(ofrmMain.browProcessed!=null)
+						ofrmMain.browProcessed.Dispose();
 					ofrmMain.InitBrowProcessed();
 					ofrmMain.browProcessed.Navigate2(ref oWordDoc, ref o1, ref o1, ref o1, ref o1);
 
