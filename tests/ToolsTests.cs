@@ -158,6 +158,21 @@ namespace CompareDocs.Tests
                 Assert.Contains("Page two starts with", printed);
                 Assert.DoesNotContain("The quick brown fox jumps over the lazy dog", printed);
                 Assert.Contains("3\tData missing in Source file\t2\t\tnew", printed);
+                // A processed PDF's range is checked against its own page count.
+                Ui.Open(main, pdf, Ui.Pdf(Path.Combine(dir, "processed.pdf"), new[] { "one" }, new[] { "two" }, new[] { "three" }));
+                print = new frmPrint(main);
+                print.Show();
+                Check(print, "optPrintProcess", true);
+                Ui.Answer("Print Process File", form =>
+                {
+                    Ui.Get<RadioButton>(form, "optPages").Checked = true;
+                    Ui.Get<TextBox>(form, "txtFrom").Text = "3";
+                    Ui.Get<TextBox>(form, "txtTo").Text = "3";
+                    Click(form, "cmdOK");
+                    if (form.Visible) form.Close();
+                });
+                Ui.Call(print, "Print_Click", null, EventArgs.Empty);
+                Assert.Contains("(pages 3-3)", File.ReadAllText(Stubs.PrintOut.FilePath));
                 main.Close();
             });
         }
