@@ -114,6 +114,16 @@ namespace CompareDocs.Tests
                 string cell = "Apples\a10";
                 marker.WordHighlight_Range(ref doc, 4, cell.Length, Word.WdUnits.wdCharacter, text.IndexOf(cell), ref cell, 2);
                 Assert.Equal("Apples|10", Highlighted(doc));
+                // Pieces between two row ends start right after the first; a span may end on a row end or a cell end.
+                span = text.Substring(start, text.IndexOf("End") + 3 - start);
+                marker.WordHighlight_Range(ref doc, 7, span.Length, Word.WdUnits.wdCharacter, start, ref span, 3);
+                Assert.Equal("red|Pears\a20\agreen|End", Highlighted(doc));
+                string row = "Pears\a20\agreen\a\a";
+                marker.WordHighlight_Range(ref doc, 7, row.Length, Word.WdUnits.wdCharacter, text.IndexOf(row), ref row, 3);
+                Assert.Equal("Pears|20\agreen", Highlighted(doc));
+                cell = "Apples\a";
+                marker.WordHighlight_Range(ref doc, 7, cell.Length, Word.WdUnits.wdCharacter, text.IndexOf(cell), ref cell, 3);
+                Assert.Equal("Apples", Highlighted(doc));
                 string plain = "End";
                 marker.WordHighlight_Range(ref doc, 4, 3, Word.WdUnits.wdCharacter, text.IndexOf(plain), ref plain, 3);
                 Assert.Equal("End", Highlighted(doc));

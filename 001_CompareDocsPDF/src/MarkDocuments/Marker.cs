@@ -175,7 +175,7 @@ namespace MarkDocuments
                                 aDoubleCharCountPos.Add(iCount - 1);
 
                             }
-                        iStart1 = sTextToMark.IndexOf("\a\a", iStart1, iEndToSearch - 1);
+                        iStart1 = sTextToMark.IndexOf("\a\a", iStart1, iEndToSearch);
                         iStart1 = iStart1 + 2;
                         iCount = iStart2 + iStart1;
                         // Each stored position is the document offset of the second "\a" of a
@@ -204,7 +204,7 @@ namespace MarkDocuments
                         WordHighlight_Range_Table(ref doc, oWdColorIndex,
                             Convert.ToInt32(aDoubleCharCountPos[i].ToString()) -
                             Convert.ToInt32(aDoubleCharCountPos[i - 1].ToString()) - 2,
-                            Word.WdUnits.wdCharacter, Convert.ToInt32(aDoubleCharCountPos[i - 1].ToString()) + 2, ref sTextToMark);
+                            Word.WdUnits.wdCharacter, Convert.ToInt32(aDoubleCharCountPos[i - 1].ToString()) + 1, ref sTextToMark);
                 }
 
                 
@@ -257,7 +257,7 @@ namespace MarkDocuments
             {
                 int iStart1 = 0;
                 int iEndToSearch = sTextToMark.Length;
-                int iIndex = sTextToMark.IndexOf('\a', iStart1, iEndToSearch - 1);
+                int iIndex = sTextToMark.IndexOf('\a', iStart1, iEndToSearch);
                 // With a single "\a", the span is painted as two pieces: before the marker and
                 // after it. The marker character itself is skipped.
                 int iCount = start1 + iIndex;
