@@ -227,7 +227,11 @@ namespace CompareDocs_PDF
 				mnuSave.Enabled = true;
                 this.Cursor = Cursors.Default;
 			}
-			catch{}
+			catch (Exception ex)
+			{
+                this.Cursor = Cursors.Default;
+				MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
 			finally
 			{
                 ActivateToolbar(true);
