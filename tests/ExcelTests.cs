@@ -49,20 +49,24 @@ All prices are in dollars per kilo and may change.\par}");
         }
 
         [Fact]
-        public void AnEmbeddedObjectWithoutItsServerSaysSo()
+        public void AnEmbeddedObjectWithoutItsServerSaysSoAndAWideLinkedSheetAfterItIsMarked()
         {
             string dir = Ui.Folder();
+            string csv = Path.Combine(dir, "wide.csv");
+            File.WriteAllText(csv, "Oats,12" + new string(',', 51) + "\nRye,15\n");
             string rtf = Path.Combine(dir, "embedded.rtf");
-            File.WriteAllText(rtf, @"{\rtf1\ansi\pard Before.\par{\field{\*\fldinst EMBED Excel.Sheet.8 }{\fldrslt x}}\par After.\par}");
-            string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Before.", "After." });
+            File.WriteAllText(rtf, @"{\rtf1\ansi\pard Before.\par{\field{\*\fldinst EMBED Excel.Sheet.8 }{\fldrslt x}}\par
+{\field{\*\fldinst LINK Excel.Sheet.8 """ + csv + @""" ""Sheet1!R1C1:R2C53"" \\a \\f 4 \\h }{\fldrslt wide}}\par After.\par}");
+            string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Before.", "Oats 12", "Rye 16", "After." });
             Ui.Run(() =>
             {
                 var main = Ui.Start();
                 Ui.Open(main, pdf, rtf);
                 Ui.Call(main, "Compare");
-                Assert.Equal("Linked source is missing.", Ui.Messages[0]);
-                Assert.Equal("Compared Successfully.", Ui.Messages.Last());
-                Assert.Equal(0, main.ImLb.Count);
+                Assert.Equal(new[] { "Linked source is missing.", "No OLE server for Excel.Sheet.8 on this machine.", "Compared Successfully." }, Ui.Messages);
+                Assert.Equal("1. Data mismatch (Page 1) - Source: \"16\" Processed: \"15\"", main.ImLb.GetText(0));
+                Ui.Choose(main, 0);
+                Assert.Equal("15", Ui.Marked(main.browProcessed));
                 main.Close();
             });
         }

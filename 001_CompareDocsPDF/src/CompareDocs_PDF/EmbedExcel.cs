@@ -393,12 +393,12 @@ namespace CompareDocs_PDF
                                         string ColumnName = "";
                                         // Builds a column letter from the last used column. For
                                         // example, column 28 gives NoSubQ 1 ('A') and 28 - 26 = 2
-                                        // ('B'), which makes "AB".
+                                        // ('B'), which makes "AB"; column 53 makes "BA".
                                         if (NoOfCol > 26)
                                         {
-                                            int NoSubQ = NoOfCol / 26;
+                                            int NoSubQ = (NoOfCol - 1) / 26;
                                             char ColNameHead = Convert.ToChar(NoSubQ + 64);
-                                            NoOfCol = NoOfCol - 26;
+                                            NoOfCol = NoOfCol - 26 * NoSubQ;
                                             ColumnName = Convert.ToChar(NoOfCol + 64).ToString();
                                             ColumnName = ColNameHead + ColumnName;
                                         }
@@ -445,6 +445,13 @@ namespace CompareDocs_PDF
                         }
                         catch
                         {
+                        }
+                        // An object that failed to read still gets its entries in lists 4, 5, 6,
+                        // 8 and 10, so that the objects after it keep their index there.
+                        foreach (int k in new int[] { 4, 5, 6, 8, 10 })
+                        {
+                            if (((ArrayList)(object)aEmbedExcel[k]).Count < j)
+                                ((ArrayList)(object)aEmbedExcel[k]).Add(k == 10 ? (object)0 : "");
                         }
                         string sEmbedText = ofrmMain.richTextBox1.Text;
                         ofrmMain.richTextBox1.Text = "";
