@@ -203,23 +203,23 @@ namespace mshtml
             doc.View.ScrollTo(start);
         }
 
-        /// <summary>BackColor paints the range with a "#rrggbb" or colour-name value.</summary>
+        /// <summary>BackColor paints the range with a "#rrggbb" or colour-name value, or a number as queryCommandValue gives; white is no colour.</summary>
         public bool execCommand(string cmdID, bool showUI, object value)
         {
             if (cmdID != "BackColor") return false;
             string colour = Convert.ToString(value);
-            Color c = string.IsNullOrEmpty(colour) || colour == "#" || colour.ToLower() == "#ffffff" ? Color.Empty
-                : colour.StartsWith("#") ? ColorTranslator.FromHtml(colour) : Color.FromName(colour);
-            doc.View.SetBack(start, end - start, c);
+            Color c = value is int ? Color.FromArgb((int)value & 0xFF, ((int)value >> 8) & 0xFF, ((int)value >> 16) & 0xFF)
+                : string.IsNullOrEmpty(colour) ? Color.Empty : colour.StartsWith("#") ? ColorTranslator.FromHtml(colour) : Color.FromName(colour);
+            doc.View.SetBack(start, end - start, c.ToArgb() == Color.White.ToArgb() ? Color.Empty : c);
             return true;
         }
 
-        /// <summary>BackColor gives the colour at the range's start as "rrggbb", without "#".</summary>
+        /// <summary>BackColor gives the colour at the range's start as a number, 0xbbggrr.</summary>
         public object queryCommandValue(string cmdID)
         {
             Color c = doc.View.GetBack(start);
             if (c.IsEmpty) c = Color.White;
-            return string.Format("{0:x2}{1:x2}{2:x2}", c.R, c.G, c.B);
+            return c.B << 16 | c.G << 8 | c.R;
         }
     }
 }

@@ -78,9 +78,9 @@ namespace MarkDocuments
 
                 range.select();
                 // The original background is saved before painting, so the next call can put it
-                // back. queryCommandValue returns the colour without a leading "#", so one is
-                // added.
-                oPrevHighlighColor = "#" + range.queryCommandValue("BackColor");
+                // back. queryCommandValue gives the colour as a number, which execCommand takes
+                // back as it is.
+                oPrevHighlighColor = range.queryCommandValue("BackColor");
 
 		        range.execCommand("BackColor",false,oHighlighColor);
                 activeDocument2.selection.empty();
