@@ -16,13 +16,13 @@ namespace CompareDocs.Tests
         {
             string dir = Ui.Folder();
             string csv = Path.Combine(dir, "prices.csv");
-            File.WriteAllText(csv, "Apples,10,red\nPears,20,green\nPlums,30,blue\nKiwis,50,brown\nLimes,60,yellow\nFigs,40,3800\nEast,210,7300\n");
+            File.WriteAllText(csv, "Apples,10,red\nPears,20,green\nPlums,30,blue\nKiwis,50,brown\nLimes,60,yellow\nFigs,40,3800\nEast,210,7300\nNuts,70,9100\nOats,80,8200\n");
             string rtf = Path.Combine(dir, "prices.rtf");
             File.WriteAllText(rtf, @"{\rtf1\ansi\pard Price list for the spring season of this year.\par
-{\field{\*\fldinst LINK Excel.Sheet.8 """ + csv + @""" ""Sheet1!R1C1:R7C3"" \\a \\f 4 \\h }{\fldrslt prices}}\par
+{\field{\*\fldinst LINK Excel.Sheet.8 """ + csv + @""" ""Sheet1!R1C1:R9C3"" \\a \\f 4 \\h }{\fldrslt prices}}\par
 All prices are in dollars per kilo and may change.\par}");
             string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Price list for the spring season of this month.",
-                "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "Kiwis 50 brown", "Limes 60 yellow", "Figs 40 3850", "West 210 7300", "All prices are in dollars per kilo and may vary." });
+                "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "Kiwis 50 brown", "Limes 60 yellow", "Figs 40 3850", "West 210 7300", "Nuts 70 9100", "Oats 80 8250", "Each prices are in dollars per kilo and may vary." });
             // The sheet's own fill on A1, which a mark covers and its clearing gives back.
             var book = new Excel.ApplicationClass().Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
             book.Application.get_Range("A1", "A1").Interior.ColorIndex = 10;
@@ -33,7 +33,7 @@ All prices are in dollars per kilo and may change.\par}");
                 Ui.Open(main, pdf, rtf);
                 Ui.Call(main, "Compare");
                 Assert.Equal(new[] { "Source: \"month. Bananas\" Processed: \"year. Apples\"", "Source: \"35\" Processed: \"30\"",
-                    "Source: \"3850 West\" Processed: \"3800 East\"", "Source: \"vary.\" Processed: \"change.\"" }, Enumerable.Range(0, main.ImLb.Count).Select(i => main.ImLb.GetText(i).Split(new[] { " - " }, 2, StringSplitOptions.None)[1]));
+                    "Source: \"3850 West\" Processed: \"3800 East\"", "Source: \"8250 Each\" Processed: \"8200 All\"", "Source: \"vary.\" Processed: \"change.\"" }, Enumerable.Range(0, main.ImLb.Count).Select(i => main.ImLb.GetText(i).Split(new[] { " - " }, 2, StringSplitOptions.None)[1]));
                 Ui.Choose(main, 0);
                 Assert.Equal("year.\n|Apples", Ui.Marked(main.browProcessed));
                 Ui.Choose(main, 1);
@@ -41,7 +41,10 @@ All prices are in dollars per kilo and may change.\par}");
                 Assert.Contains("Plums | 30 | blue", ((Stubs.TextView)main.browProcessed.Controls[0]).Content);
                 Ui.Choose(main, 2);
                 Assert.Equal("Apples|3800|East", Ui.Marked(main.browProcessed));
+                // A span that runs on past the table's end.
                 Ui.Choose(main, 3);
+                Assert.Equal("Apples|8200", Ui.Marked(main.browProcessed));
+                Ui.Choose(main, 4);
                 Assert.Equal("Apples|change.", Ui.Marked(main.browProcessed));
                 Assert.Equal(10, book.Application.Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true).Application.get_Range("A1", "A1").Interior.ColorIndex);
                 main.Close();

@@ -813,9 +813,9 @@ namespace CompareDocs_PDF
             }
             catch
             {
-                // When the count runs past the end of the text, 10 characters are taken instead.
-                // If that also runs past the end, an exception is raised.
-                sb = t.Substring(StartPos, 10);
+                // When the count runs past the end of the text, 10 characters are taken instead,
+                // or the rest of the text when less is left.
+                sb = t.Substring(StartPos, Math.Min(10, t.Length - StartPos));
             }
             General oGen = new General();
             string sText = t.Substring(0, StartPos).ToString();
