@@ -884,9 +884,9 @@ namespace CompareDocs_PDF
 				{
 					string Path=System.IO.Path.GetTempPath();
 					StringBuilder sb=new StringBuilder("");
-					// Anything whose first file does not end in lowercase ".txt" is written as
+					// Anything whose first file does not end in ".txt", in any case, is written as
 					// Merge.html.
-					if(lstFileList.Items[0].ToString().EndsWith(".txt"))
+					if(lstFileList.Items[0].ToString().ToLower().EndsWith(".txt"))
 					{
 						for(int idx=0;idx<lstFileList.Items.Count;idx++)
 						{
