@@ -240,7 +240,7 @@ namespace CompareDocs_PDF
 						}
 						else
 						{
-							aPageDetail[i] = TextArray.Length;
+							aPageDetail[i] = 0;
 						}
 					}
 					else if(i!=0)
@@ -269,11 +269,13 @@ namespace CompareDocs_PDF
 				int iWordLength = 0 ;
 				int ct = 0;
 				Acrobat.CAcroHiliteList oHiLightList;
-				Acrobat.CAcroPDTextSelect oSelectText;
+				Acrobat.CAcroPDTextSelect oSelectText = null;
 				do
 				{
 					// The word window grows by 10000 until Acrobat returns fewer words than were
 					// asked for. This ensures the whole page has been captured.
+					if (oSelectText != null)
+						oSelectText.Destroy();
 					iWordLength = iWordLength + 10000;
                     oHiLightList = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
 					oHiLightList.Add((short)0, (short)iWordLength);
@@ -513,6 +515,8 @@ namespace CompareDocs_PDF
                                     Mark(iOffSet, iCnt1, i, TextToMark_WithOutBellChar.Substring(0, iPagelen));
                                 }
                                 Focus(iOffSet, i);
+                                if (!bEncryted)
+                                    return;
                                 for (int j = i + 1; j < iLoopPos; j++)
                                 {
                                     try
@@ -797,11 +801,13 @@ namespace CompareDocs_PDF
 							
 							// A line break before the final entry returns the negative position at
 							// which the break was found.
+							oSelectText.Destroy();
 							return -1*(j+1-i);
 						}
 						iNoOfWord = iNoOfWord +1;
 					}
 				}
+				oSelectText.Destroy();
 				return iNoOfWord-i;
 			}
 			catch(Exception ex)
@@ -836,6 +842,7 @@ namespace CompareDocs_PDF
 						iNoOfWord = iNoOfWord +1;
 					}
 				}
+				oSelectText.Destroy();
 				return iNoOfWord-i;
 			}
 			catch(Exception ex)
@@ -866,6 +873,8 @@ namespace CompareDocs_PDF
            
             int p1 = oRect1.Top;
             int p2 = oRect1.bottom ;
+            oSelectText.Destroy();
+            oSelectText1.Destroy();
 
             
 
