@@ -12,6 +12,9 @@ namespace CompareDocs
 	/// </summary>
 	public class ExcelApp
 	{
+		/// <summary>Each cell coloured since the last clearing, as its address and the colour index it had before.</summary>
+		private System.Collections.ArrayList aMarkedCells = new System.Collections.ArrayList();
+
 		/// <summary>Activates inline shape iShapeNo of the document and gives its workbook.</summary>
 		public Excel.Workbook ActivateEmbeddedExcelObject(int iShapeNo, ref Word.Document d, ref CompareDocsMain ofrmMain)
 		{
@@ -44,9 +47,6 @@ namespace CompareDocs
 				aMarkedCells.Add(new object[] { oCell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing), oCell.Interior.ColorIndex });
 			oRange.Interior.ColorIndex = iExcelColorIndex;
 		}
-
-		/// <summary>Each cell coloured since the last clearing, as its address and the colour index it had before.</summary>
-		private System.Collections.ArrayList aMarkedCells = new System.Collections.ArrayList();
 
 		/// <summary>Gives each cell coloured since the last clearing its own colour back, the last coloured first.</summary>
 		public void RestoreCellColours(Excel.Workbook wb)
