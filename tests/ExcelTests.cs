@@ -24,7 +24,8 @@ All prices are in dollars per kilo and may change.\par}");
             string pdf = Ui.Pdf(Path.Combine(dir, "source.pdf"), new[] { "Price list for the spring season of this month.",
                 "Bananas 10 red", "Pears 20 green", "Plums 35 blue", "Kiwis 50 brown", "Limes 60 yellow", "Figs 40 3850", "West 210 7300", "Nuts 70 9100", "Oats 80 8250", "Each prices are in dollars per kilo and may vary." });
             // The sheet's own fill on A1, which a mark covers and its clearing gives back.
-            var book = new Excel.ApplicationClass().Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
+            Func<Excel.Workbook> open = () => new Excel.ApplicationClass().Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
+            var book = open();
             book.Application.get_Range("A1", "A1").Interior.ColorIndex = 10;
             book.Save();
             Ui.Run(() =>
@@ -46,7 +47,7 @@ All prices are in dollars per kilo and may change.\par}");
                 Assert.Equal("Apples|8200", Ui.Marked(main.browProcessed));
                 Ui.Choose(main, 4);
                 Assert.Equal("Apples|change.", Ui.Marked(main.browProcessed));
-                Assert.Equal(10, book.Application.Workbooks.Open(csv, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true).Application.get_Range("A1", "A1").Interior.ColorIndex);
+                Assert.Equal(10, open().Application.get_Range("A1", "A1").Interior.ColorIndex);
                 main.Close();
             });
         }
