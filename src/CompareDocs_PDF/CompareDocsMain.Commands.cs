@@ -993,7 +993,7 @@ namespace CompareDocs_PDF
 					int iLen = iProLen;
 					if (oEmbedExcelOfProcess != null)
 					{
-						oEmbedExcelOfProcess.ClearMaking();
+						oEmbedExcelOfProcess.ClearMarking();
 						oEmbedExcelOfProcess.GetOrgPos(ref aPos, ref iLen, aColorIndex[iColor]);
 					}
 					if (aPos[1] >= 0)
@@ -1047,7 +1047,7 @@ namespace CompareDocs_PDF
 					}
 				}
 				if (oEmbedExcelOfProcess != null)
-					oEmbedExcelOfProcess.ClearMaking();
+					oEmbedExcelOfProcess.ClearMarking();
 			}
 			catch
 			{ }

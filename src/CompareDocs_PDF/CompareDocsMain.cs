@@ -317,7 +317,7 @@ namespace CompareDocs_PDF
 				// sheet, so only then is there marking to clear.
 				if(oEmbedExcel.sPreviousWorksheetName!= null)
 				{
-					oEmbedExcel.ClearMaking() ;
+					oEmbedExcel.ClearMarking() ;
 				}
 			}
 			catch{	}

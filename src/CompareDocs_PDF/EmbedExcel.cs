@@ -169,7 +169,7 @@ namespace CompareDocs_PDF
                 // remaining length so that startIndex plus count never passes the end of the
                 // string.
                 PosOFEmbed = TempOrgText.IndexOf(Convert.ToChar(1).ToString(), i, iTempOrgTextLength);
-                ((ArrayList)(object)aEmbedExcel[1]).Add(PosOFEmbed);
+                ((ArrayList)aEmbedExcel[1]).Add(PosOFEmbed);
                 i = PosOFEmbed + 1;
                 iTempOrgTextLength = TempOrgText.Length - i;
             }
@@ -190,10 +190,9 @@ namespace CompareDocs_PDF
             int iBehindNoOfHiddenChar = 0;
             ReloadTmpDoc();
             dForEmbedExcel = (Word.Document)ofrmMain.axWebBrowser2.Document;
-            for (int i = 1; i <= iEmbedCount; i++)
+            for (int j = 1; j <= iEmbedCount; j++)
             {
-                ofrmMain.panMessage.Text = "Reading Excel Object " + i + " ...";
-                int j = i;
+                ofrmMain.panMessage.Text = "Reading Excel Object " + j + " ...";
                 int iPos, iFieldCodeLen = 0;
                 try
                 {
@@ -297,21 +296,20 @@ namespace CompareDocs_PDF
                                 try
                                 {
                                     object missObj = Type.Missing;
-                                    string aa = oExApp.ActiveWindow.VisibleRange.Copy(missObj).ToString();
+                                    oExApp.ActiveWindow.VisibleRange.Copy(missObj);
                                     int iCnt = 0;
                                     // This empty loop does no work. It only delays before the copy
                                     // is repeated.
                                     for (iCnt = 1; iCnt < 1000000; iCnt++)
                                     {
                                     }
-                                    aa = oExApp.ActiveWindow.VisibleRange.Copy(missObj).ToString();
+                                    oExApp.ActiveWindow.VisibleRange.Copy(missObj);
                                 }
                                 catch
                                 {
                                     MessageBox.Show("Cannot read the data from Embedded Object.", "Info", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                 }
-                                IDataObject iData = new DataObject();
-                                iData = Clipboard.GetDataObject();
+                                IDataObject iData = Clipboard.GetDataObject();
                                 bool isRtf = iData.GetDataPresent(DataFormats.Rtf);
                                 // RTF is pasted into the hidden browser document and then copied
                                 // back out, so the clipboard ends up holding the table as Word
@@ -325,9 +323,7 @@ namespace CompareDocs_PDF
                                         object oPasteOption1 = Word.WdPasteDataType.wdPasteRTF;
                                         dForEmbedExcel.Activate();
                                         dForEmbedExcel.Select();
-                                        string dfsf = dForEmbedExcel.Content.Text;
                                         dForEmbedExcel.Application.Selection.Paste();
-                                        string dfs2f = dForEmbedExcel.Content.Text;
                                         dForEmbedExcel.Select();
                                         dForEmbedExcel.Application.Selection.PasteSpecial(ref oMissing1, ref oMissing1, ref oMissing1, ref oMissing1, ref oPasteOption1, ref oMissing1, ref oMissing1);
                                     }
@@ -368,7 +364,7 @@ namespace CompareDocs_PDF
                                     oExApp = null;
                                 }
                                 catch { }
-                                ((ArrayList)(object)aEmbedExcel[10]).Add(0);
+                                ((ArrayList)aEmbedExcel[10]).Add(0);
                             }
                             else
                             {
@@ -377,7 +373,7 @@ namespace CompareDocs_PDF
                                 oExApp = new Excel.ApplicationClass();
                                 try
                                 {
-                                    string sEmbedName = d.InlineShapes.Item(j).Field.Code.Text.ToString();
+                                    string sEmbedName = d.InlineShapes.Item(j).Field.Code.Text;
                                     Excel.Workbook wbLinkedWB = oExApp.Workbooks.Open(sEmbedPath, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
                                     try
                                     {
@@ -385,7 +381,7 @@ namespace CompareDocs_PDF
                                         oExApp.Visible = false;
                                     }
                                     catch { }
-                                    object dd = System.Type.Missing;
+                                    object missObj = System.Type.Missing;
                                     if (sEmbedName.Split('!').Length > 0)
                                     {
                                         int NoOfRow = wbLinkedWB.Application.Cells.SpecialCells(Excel.XlCellType.xlCellTypeLastCell, System.Type.Missing).Row;
@@ -408,17 +404,15 @@ namespace CompareDocs_PDF
                                         }
                                         // Copies A1 through the last used cell, so the text covers
                                         // the whole used area and not only the visible window.
-                                        object ks1 = "A1";
-                                        object ks2 = ColumnName + NoOfRow.ToString();
-                                        object nn = ks2;
-                                        object missObj = Type.Missing;
-                                        Excel.Range rr = wbLinkedWB.Application.get_Range(ks1, nn);
-                                        rr.Select();
-                                        wbLinkedWB.Application.ActiveWindow.RangeSelection.Copy(dd);
+                                        object oFirstCell = "A1";
+                                        object oLastCell = ColumnName + NoOfRow.ToString();
+                                        Excel.Range oUsedRange = wbLinkedWB.Application.get_Range(oFirstCell, oLastCell);
+                                        oUsedRange.Select();
+                                        wbLinkedWB.Application.ActiveWindow.RangeSelection.Copy(missObj);
                                     }
                                     else
                                     {
-                                        string asd = wbLinkedWB.Application.ActiveWindow.VisibleRange.Copy(dd).ToString();
+                                        wbLinkedWB.Application.ActiveWindow.VisibleRange.Copy(missObj);
                                     }
                                     ofrmMain.richTextBox1.Text = Clipboard.GetDataObject().GetData(DataFormats.Text).ToString();
                                     try
@@ -426,18 +420,18 @@ namespace CompareDocs_PDF
                                         GetHiddenRows(wbLinkedWB.Application);
                                     }
                                     catch { }
-                                    ((ArrayList)(object)aEmbedExcel[10]).Add(1);
+                                    ((ArrayList)aEmbedExcel[10]).Add(1);
                                     try
                                     {
                                         // Leaves a single cell on the clipboard, replacing the
                                         // large range that was copied before.
-                                        wbLinkedWB.Application.ActiveWindow.ActiveCell.Copy(dd);
+                                        wbLinkedWB.Application.ActiveWindow.ActiveCell.Copy(missObj);
                                     }
                                     catch { }
                                 }
                                 catch (Exception ex)
                                 {
-                                    MessageBox.Show(ex.Message.ToString());
+                                    MessageBox.Show(ex.Message);
                                 }
                                 Clipboard.SetDataObject("", false);
                                 oExApp.Quit();
@@ -450,54 +444,54 @@ namespace CompareDocs_PDF
                         // 8 and 10, so that the objects after it keep their index there.
                         foreach (int k in new int[] { 4, 5, 6, 8, 10 })
                         {
-                            if (((ArrayList)(object)aEmbedExcel[k]).Count < j)
-                                ((ArrayList)(object)aEmbedExcel[k]).Add(k == 10 ? (object)0 : "");
+                            if (((ArrayList)aEmbedExcel[k]).Count < j)
+                                ((ArrayList)aEmbedExcel[k]).Add(k == 10 ? (object)0 : "");
                         }
                         string sEmbedText = ofrmMain.richTextBox1.Text;
                         ofrmMain.richTextBox1.Text = "";
                         // List 1 holds positions in the text before any object text was inserted,
                         // so the lengths of the earlier objects are added to it.
-                        iPos = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[1])[j - 1].ToString()) + iContentLength;
+                        iPos = Convert.ToInt32(((ArrayList)aEmbedExcel[1])[j - 1].ToString()) + iContentLength;
                         StringBuilder sb = new StringBuilder(sEmbedText);
                         // Row breaks become '\a' so that the rows stay countable after
                         // FilterWordText. MarkEmbedData counts rows by '\a' and cells by '\t'.
                         sb.Replace('\n', '\a');
                         oGen.FilterWordText(ref sb);
-                        ((ArrayList)(object)aEmbedExcel[2]).Add(sb.Length);
-                        int iHiddenChar = (int)((ArrayList)(object)aEmbedExcel[9])[j - 1];
+                        ((ArrayList)aEmbedExcel[2]).Add(sb.Length);
+                        int iHiddenChar = (int)((ArrayList)aEmbedExcel[9])[j - 1];
                         iBehindNoOfHiddenChar += iHiddenChar;
-                        ((ArrayList)(object)aEmbedExcel[3]).Add(iPos + iBehindNoOfHiddenChar);
+                        ((ArrayList)aEmbedExcel[3]).Add(iPos + iBehindNoOfHiddenChar);
                         iContentLength += sb.Length;
-                        ((ArrayList)(object)aEmbedExcel[0]).Add(sb.ToString());
+                        ((ArrayList)aEmbedExcel[0]).Add(sb.ToString());
                         sEmbedText = null;
                         Clipboard.SetDataObject("", false);
                     }
                     else
                     {
-                        ((ArrayList)(object)aEmbedExcel[0]).Add("");
-                        ((ArrayList)(object)aEmbedExcel[2]).Add(0);
-                        ((ArrayList)(object)aEmbedExcel[3]).Add(0);
-                        ((ArrayList)(object)aEmbedExcel[4]).Add("");
-                        ((ArrayList)(object)aEmbedExcel[5]).Add("");
-                        ((ArrayList)(object)aEmbedExcel[6]).Add("");
-                        ((ArrayList)(object)aEmbedExcel[7]).Add("NE");
-                        ((ArrayList)(object)aEmbedExcel[8]).Add("");
-                        ((ArrayList)(object)aEmbedExcel[9]).Add(0);
-                        ((ArrayList)(object)aEmbedExcel[10]).Add(0);
+                        ((ArrayList)aEmbedExcel[0]).Add("");
+                        ((ArrayList)aEmbedExcel[2]).Add(0);
+                        ((ArrayList)aEmbedExcel[3]).Add(0);
+                        ((ArrayList)aEmbedExcel[4]).Add("");
+                        ((ArrayList)aEmbedExcel[5]).Add("");
+                        ((ArrayList)aEmbedExcel[6]).Add("");
+                        ((ArrayList)aEmbedExcel[7]).Add("NE");
+                        ((ArrayList)aEmbedExcel[8]).Add("");
+                        ((ArrayList)aEmbedExcel[9]).Add(0);
+                        ((ArrayList)aEmbedExcel[10]).Add(0);
                     }
                 }
                 catch
                 {
-                    ((ArrayList)(object)aEmbedExcel[0]).Add("");
-                    ((ArrayList)(object)aEmbedExcel[2]).Add(0);
-                    ((ArrayList)(object)aEmbedExcel[3]).Add(0);
-                    ((ArrayList)(object)aEmbedExcel[4]).Add("");
-                    ((ArrayList)(object)aEmbedExcel[5]).Add("");
-                    ((ArrayList)(object)aEmbedExcel[6]).Add("");
-                    ((ArrayList)(object)aEmbedExcel[7]).Add("NE");
-                    ((ArrayList)(object)aEmbedExcel[8]).Add("");
-                    ((ArrayList)(object)aEmbedExcel[9]).Add(0);
-                    ((ArrayList)(object)aEmbedExcel[10]).Add(0);
+                    ((ArrayList)aEmbedExcel[0]).Add("");
+                    ((ArrayList)aEmbedExcel[2]).Add(0);
+                    ((ArrayList)aEmbedExcel[3]).Add(0);
+                    ((ArrayList)aEmbedExcel[4]).Add("");
+                    ((ArrayList)aEmbedExcel[5]).Add("");
+                    ((ArrayList)aEmbedExcel[6]).Add("");
+                    ((ArrayList)aEmbedExcel[7]).Add("NE");
+                    ((ArrayList)aEmbedExcel[8]).Add("");
+                    ((ArrayList)aEmbedExcel[9]).Add(0);
+                    ((ArrayList)aEmbedExcel[10]).Add(0);
                 }
             }
         }
@@ -511,25 +505,25 @@ namespace CompareDocs_PDF
             {
                 if (EmbedType == "Excel.Sheet.8" || EmbedType == "Excel.Sheet.5")
                 {
-                    ((ArrayList)(object)aEmbedExcel[7]).Add("EW");
-                    ((ArrayList)(object)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
+                    ((ArrayList)aEmbedExcel[7]).Add("EW");
+                    ((ArrayList)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
                 }
                 else if (EmbedType == "Excel.Chart.8")
                 {
-                    ((ArrayList)(object)aEmbedExcel[7]).Add("EC");
-                    ((ArrayList)(object)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
+                    ((ArrayList)aEmbedExcel[7]).Add("EC");
+                    ((ArrayList)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
                 }
                 else
                 {
-                    ((ArrayList)(object)aEmbedExcel[7]).Add("NE");
-                    ((ArrayList)(object)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
+                    ((ArrayList)aEmbedExcel[7]).Add("NE");
+                    ((ArrayList)aEmbedExcel[9]).Add(iFieldCodeLen + 3);
                 }
             }
             catch
             {
-                ((ArrayList)(object)aEmbedExcel[7]).Add("EW");
-                ((ArrayList)(object)aEmbedExcel[7]).Add("EC");
-                ((ArrayList)(object)aEmbedExcel[7]).Add("EC");
+                ((ArrayList)aEmbedExcel[7]).Add("EW");
+                ((ArrayList)aEmbedExcel[7]).Add("EC");
+                ((ArrayList)aEmbedExcel[7]).Add("EC");
             }
         }
         /// <summary>
@@ -542,16 +536,16 @@ namespace CompareDocs_PDF
             int i = 0, iOrgLength = orgText.Length;
             int iPosition;
             string StitchText = "";
-            for (int iCnt = 0; iCnt < ((ArrayList)(object)aEmbedExcel[1]).Count; iCnt++)
+            for (int iCnt = 0; iCnt < ((ArrayList)aEmbedExcel[1]).Count; iCnt++)
             {
                 // This is the distance from the current cursor to the marker, less one. Taking
                 // iPosition + 1 characters includes the marker itself.
-                iPosition = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[1])[iCnt].ToString()) - i - 1;
+                iPosition = Convert.ToInt32(((ArrayList)aEmbedExcel[1])[iCnt].ToString()) - i - 1;
                 string HideChar = "";
                 int iHide, iSpace;
                 try
                 {
-                    for (iHide = (int)((ArrayList)(object)aEmbedExcel[9])[iCnt], iSpace = 1; iSpace <= iHide; iSpace++)
+                    for (iHide = (int)((ArrayList)aEmbedExcel[9])[iCnt], iSpace = 1; iSpace <= iHide; iSpace++)
                     {
                         HideChar += " ";
                     }
@@ -562,27 +556,27 @@ namespace CompareDocs_PDF
                 {
                     // Finds the last shape tagged EW or EC. Only that one gets one extra space
                     // after its cells, so that its cells start where list 3 says.
-                    if (((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EW") > ((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EC"))
+                    if (((ArrayList)aEmbedExcel[7]).LastIndexOf("EW") > ((ArrayList)aEmbedExcel[7]).LastIndexOf("EC"))
                     {
-                        iLastEImgL = ((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EW");
+                        iLastEImgL = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EW");
                     }
                     else
                     {
-                        iLastEImgL = ((ArrayList)(object)aEmbedExcel[7]).LastIndexOf("EC");
+                        iLastEImgL = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EC");
                     }
                 }
                 catch { }
-                if (((ArrayList)(object)aEmbedExcel[7])[iCnt].ToString() == "EC" || ((ArrayList)(object)aEmbedExcel[7])[iCnt].ToString() == "EW")
+                if (((ArrayList)aEmbedExcel[7])[iCnt].ToString() == "EC" || ((ArrayList)aEmbedExcel[7])[iCnt].ToString() == "EW")
                 {
                     try
                     {
                         if (iCnt == iLastEImgL)
                         {
-                            StitchText = StitchText + orgText.Substring(i, iPosition + 1).ToString() + HideChar + ((ArrayList)(object)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ') + " ";
+                            StitchText = StitchText + orgText.Substring(i, iPosition + 1) + HideChar + ((ArrayList)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ') + " ";
                         }
                         else
                         {
-                            StitchText = StitchText + orgText.Substring(i, iPosition + 1).ToString() + HideChar + ((ArrayList)(object)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ');
+                            StitchText = StitchText + orgText.Substring(i, iPosition + 1) + HideChar + ((ArrayList)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ');
                         }
                     }
                     catch { }
@@ -611,26 +605,26 @@ namespace CompareDocs_PDF
         /// in. aPos[1] receives the object index, and stays as the caller set it (-1 is tested
         /// below) when the position is in plain text.
         /// </summary>
-        public void GetOrgPos(ref int[] aPos, ref int n2, int iColorIndex)//Temp Orginal Positions to Original Positions
+        public void GetOrgPos(ref int[] aPos, ref int iLength, int iColorIndex)//Temp Orginal Positions to Original Positions
         {
             int iPos = aPos[0];
             int iOrgPos = 0;
             int t = 0;
-            for (t = 0; t < ((ArrayList)(object)aEmbedExcel[3]).Count; t++)
+            for (t = 0; t < ((ArrayList)aEmbedExcel[3]).Count; t++)
             {
                 // List 3 must be ascending. The first start at or after the position ends the
                 // search.
-                if (iPos <= Convert.ToInt32(((ArrayList)(object)aEmbedExcel[3])[t].ToString()))
+                if (iPos <= Convert.ToInt32(((ArrayList)aEmbedExcel[3])[t].ToString()))
                 {
                     break;
                 }
                 else
                 {
-                    int iCountOFText = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[2])[t].ToString());
+                    int iCountOFText = Convert.ToInt32(((ArrayList)aEmbedExcel[2])[t].ToString());
                     iOrgPos += iCountOFText;
-                    if (iPos < Convert.ToInt32(((ArrayList)(object)aEmbedExcel[3])[t].ToString()) + iCountOFText)
+                    if (iPos < Convert.ToInt32(((ArrayList)aEmbedExcel[3])[t].ToString()) + iCountOFText)
                     {
-                        iPos = iPos - Convert.ToInt32(((ArrayList)(object)aEmbedExcel[3])[t].ToString());
+                        iPos = iPos - Convert.ToInt32(((ArrayList)aEmbedExcel[3])[t].ToString());
                         iOrgPos = 0;
                         aPos[1] = t;
                         break;
@@ -639,29 +633,29 @@ namespace CompareDocs_PDF
             }
             try 
             { 
-                int iPosOfEmbed = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[3])[t].ToString());
-                int iCountOFText1 = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[2])[t].ToString());
+                int iPosOfEmbed = Convert.ToInt32(((ArrayList)aEmbedExcel[3])[t].ToString());
+                int iCountOFText1 = Convert.ToInt32(((ArrayList)aEmbedExcel[2])[t].ToString());
                 int iEndOFEmbed = iPosOfEmbed + iCountOFText1;
-                int iSelecLenth = n2;
+                int iSelectionLength = iLength;
                 // Handles a selection that begins in plain text and runs into object t. The plain
                 // part is recorded so that MarkEmbedData can highlight it in the Word document.
-                if (aPos[1] == -1 && iPos + n2 < iEndOFEmbed && iPos + n2 > iPosOfEmbed)
+                if (aPos[1] == -1 && iPos + iLength < iEndOFEmbed && iPos + iLength > iPosOfEmbed)
                 {
-                    if (((ArrayList)(object)aEmbedExcel[7])[t].ToString() == "EC")
+                    if (((ArrayList)aEmbedExcel[7])[t].ToString() == "EC")
                     {
-                        int iFIELD_LENGTH = (int)((ArrayList)(object)aEmbedExcel[9])[t];
-                        n2 = iPosOfEmbed - (iPos + iFIELD_LENGTH);
+                        int iFIELD_LENGTH = (int)((ArrayList)aEmbedExcel[9])[t];
+                        iLength = iPosOfEmbed - (iPos + iFIELD_LENGTH);
                     }
                     else
                     {
-                        int iFIELD_LENGTH = (int)((ArrayList)(object)aEmbedExcel[9])[t];
-                        n2 = iPosOfEmbed - (iPos + iFIELD_LENGTH);
+                        int iFIELD_LENGTH = (int)((ArrayList)aEmbedExcel[9])[t];
+                        iLength = iPosOfEmbed - (iPos + iFIELD_LENGTH);
                     }
 
                     int icountAddedHiddenChars = 0;
                     for (int iPtr = 0; iPtr < t; iPtr++)
                     {
-                        icountAddedHiddenChars += (int)((ArrayList)(object)aEmbedExcel[2])[iPtr];
+                        icountAddedHiddenChars += (int)((ArrayList)aEmbedExcel[2])[iPtr];
                     }
                     // Takes the text lengths of the earlier objects off the start, giving a
                     // position in the plain document.
@@ -669,10 +663,10 @@ namespace CompareDocs_PDF
 
 
                     iTextMarkStarBeforeTable = aPos[0];
-                    iTextMarkEndBeforeTable = n2;
+                    iTextMarkEndBeforeTable = iLength;
                     aPos[1] = t;
                     iPos = iOrgPos;
-                    n2 = iSelecLenth;
+                    iLength = iSelectionLength;
 
                 }
             }
@@ -743,16 +737,15 @@ namespace CompareDocs_PDF
         {
             // Marker positions are searched again on every call, because the text may have
             // changed.
-            if (((ArrayList)(object)aEmbedExcel[1]).Count > 0)
+            if (((ArrayList)aEmbedExcel[1]).Count > 0)
             {
-                ((ArrayList)(object)aEmbedExcel[1]).Clear();
+                ((ArrayList)aEmbedExcel[1]).Clear();
             }
             GetPosition();
-            if (((ArrayList)(object)aEmbedExcel[0]).Count == 0)
+            if (((ArrayList)aEmbedExcel[0]).Count == 0)
             {
                 d.ActiveWindow.ActivePane.View.Type = Word.WdViewType.wdWebView;
                 d.ActiveWindow.ActivePane.View.Zoom.Percentage = 100;
-                object oMissing = System.Type.Missing;
                 ResizeEmbeddedTable(d);
                 GetData();
                 ReduceSizeEmbeddedTable(d);
@@ -760,30 +753,30 @@ namespace CompareDocs_PDF
                 d.ActiveWindow.ActivePane.View.Type = Word.WdViewType.wdPrintView;
                 return;
             }
-            ((ArrayList)(object)aEmbedExcel[3]).Clear();
-            int ws = ((ArrayList)(object)aEmbedExcel[1]).Count;
+            ((ArrayList)aEmbedExcel[3]).Clear();
+            int iMarkerCount = ((ArrayList)aEmbedExcel[1]).Count;
             int iLengLength = 0;
             int iHiddenLengLength = 0;
             try
             {
-                if ((int)((ArrayList)(object)aEmbedExcel[9])[0] != 0)
+                if ((int)((ArrayList)aEmbedExcel[9])[0] != 0)
                 {
-                    iHiddenLengLength = (int)((ArrayList)(object)aEmbedExcel[9])[0];
+                    iHiddenLengLength = (int)((ArrayList)aEmbedExcel[9])[0];
                 }
             }
             catch { }
-            ((ArrayList)(object)aEmbedExcel[3]).Add((int)((ArrayList)(object)aEmbedExcel[1])[0] + iHiddenLengLength);
+            ((ArrayList)aEmbedExcel[3]).Add((int)((ArrayList)aEmbedExcel[1])[0] + iHiddenLengLength);
             // Start = marker + lengths of all earlier object texts + all field lengths up to and
             // including this one. For example, markers 10 and 50, text length 30 and field lengths
             // 20 and 25 give starts 30 and 50 + 30 + 45 = 125.
-            for (int i = 1; i < ws; i++)
+            for (int i = 1; i < iMarkerCount; i++)
             {
-                iLengLength = iLengLength + (int)((ArrayList)(object)aEmbedExcel[2])[i - 1];
-                if ((int)((ArrayList)(object)aEmbedExcel[9])[i] != 0)
+                iLengLength = iLengLength + (int)((ArrayList)aEmbedExcel[2])[i - 1];
+                if ((int)((ArrayList)aEmbedExcel[9])[i] != 0)
                 {
-                    iHiddenLengLength = iHiddenLengLength + (int)((ArrayList)(object)aEmbedExcel[9])[i];
+                    iHiddenLengLength = iHiddenLengLength + (int)((ArrayList)aEmbedExcel[9])[i];
                 }
-                ((ArrayList)(object)aEmbedExcel[3]).Add((int)((ArrayList)(object)aEmbedExcel[1])[i] + iLengLength + iHiddenLengLength);
+                ((ArrayList)aEmbedExcel[3]).Add((int)((ArrayList)aEmbedExcel[1])[i] + iLengLength + iHiddenLengLength);
             }
         }
         /// <summary>
@@ -798,36 +791,36 @@ namespace CompareDocs_PDF
                 MarkSimpleText(iTextMarkStarBeforeTable, iTextMarkEndBeforeTable,d, (Word.WdColorIndex)iColorIndex);
                 // The plain text part and the object's hidden field characters are taken off the
                 // count, so that only the cell text is left.
-                NoOfChar = NoOfChar - (iTextMarkEndBeforeTable + (int)((ArrayList)(object)aEmbedExcel[9])[EmbedNo]);
+                NoOfChar = NoOfChar - (iTextMarkEndBeforeTable + (int)((ArrayList)aEmbedExcel[9])[EmbedNo]);
             }
             iPreviousTextMarkStart = iTextMarkStarBeforeTable;
             iPreviousTextMarkEnd = iTextMarkEndBeforeTable;
             iTextMarkStarBeforeTable = 0;
             iTextMarkEndBeforeTable = 0;
             fClearSimpleMarking = true;
-            string sb;
-            string t = ((ArrayList)(object)aEmbedExcel[0])[EmbedNo].ToString();
+            string sMarkedText;
+            string sObjectText = ((ArrayList)aEmbedExcel[0])[EmbedNo].ToString();
             try
             {
-                sb = t.Substring(StartPos, NoOfChar);
+                sMarkedText = sObjectText.Substring(StartPos, NoOfChar);
             }
             catch
             {
                 // When the count runs past the end of the text, 10 characters are taken instead,
                 // or the rest of the text when less is left.
-                sb = t.Substring(StartPos, Math.Min(10, t.Length - StartPos));
+                sMarkedText = sObjectText.Substring(StartPos, Math.Min(10, sObjectText.Length - StartPos));
             }
             General oGen = new General();
-            string sText = t.Substring(0, StartPos).ToString();
+            string sText = sObjectText.Substring(0, StartPos);
             // Each '\a' before the start is one finished row, so the row number is that count + 1.
             int iPosToStartRow = oGen.CharCount(ref sText, '\a') + 1;
             try
             {
                 // List 4 holds the first visible cell, for example "$C$5". The digits after the
                 // last '$' give the first row, 5, so offsets are added to row 5 - 1.
-                int iCnt = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().LastIndexOf('$') + 1;
-                int iLen = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().Length;
-                int iTemp = Convert.ToInt32(((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().Substring(iCnt, iLen - iCnt));
+                int iCnt = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().LastIndexOf('$') + 1;
+                int iLen = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().Length;
+                int iTemp = Convert.ToInt32(((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().Substring(iCnt, iLen - iCnt));
                 iPosToStartRow = iPosToStartRow + iTemp - 1;
             }
             catch { }
@@ -851,12 +844,12 @@ namespace CompareDocs_PDF
             int iPosToStartCol = oGen.CharCount(ref szRowText, '\t');
             try
             {
-                int iCnt2 = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().LastIndexOf('$');
+                int iCnt2 = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().LastIndexOf('$');
 
                 // Takes the column letter between the leading '$' and the last '$', which is 'C'
                 // in "$C$5". This only works for single-letter columns, because Convert.ToChar
                 // needs exactly one character.
-                string sColumnName = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().Substring(1, iCnt2 - 1).ToString();
+                string sColumnName = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().Substring(1, iCnt2 - 1);
                 char cColumnName = Convert.ToChar(sColumnName);
                 iPosToStartCol = iPosToStartCol + (cColumnName - 65);
             }
@@ -864,18 +857,18 @@ namespace CompareDocs_PDF
             char iStartCol = 'A';
             iStartCol = (char)(iStartCol + iPosToStartCol);
             int iCountOfTabFollowedByText = 0;
-            iCountOfTabFollowedByText = oGen.CharCount(ref sb, '\a') + 1;
+            iCountOfTabFollowedByText = oGen.CharCount(ref sMarkedText, '\a') + 1;
             int iCountOfTab = 0;
             // For a single-row selection, the end column comes from all of its tabs. Otherwise it
             // comes from the tabs in its last row.
             if (iCountOfTabFollowedByText == 1)
             {
-                iCountOfTab = oGen.CharCount(ref sb, '\t');
+                iCountOfTab = oGen.CharCount(ref sMarkedText, '\t');
             }
             else
             {
-                iEndLetter = sb.LastIndexOf('\a');
-                string szColText = sb.Substring(iEndLetter, sb.Length - iEndLetter - 1);
+                iEndLetter = sMarkedText.LastIndexOf('\a');
+                string szColText = sMarkedText.Substring(iEndLetter, sMarkedText.Length - iEndLetter - 1);
                 iCountOfTab = oGen.CharCount(ref szColText, '\t');
             }
             try
@@ -888,30 +881,28 @@ namespace CompareDocs_PDF
             char iEndCol1 = (char)(iStartCol + iCountOfTab);
             int iRowNoEnd = iPosToStartRow + iCountOfTabFollowedByText - 1;
 
-            ((Word._Document)d).Activate();
-            int fSingleCell = (int)((ArrayList)(object)aEmbedExcel[10])[EmbedNo];
+            d.Activate();
+            int fLinkedFile = (int)((ArrayList)aEmbedExcel[10])[EmbedNo];
             Excel.Application oExApp = new Excel.ApplicationClass();
             string sEmbedLinkPath = "";
             Excel.Workbook wb;
-            Excel.Worksheet DefaultWorksheetName;
+            Excel.Worksheet oActiveSheet;
             // Linked objects are highlighted in the source file and then saved. Embedded ones are
             // activated in place.
-            if (fSingleCell == 1)
+            if (fLinkedFile == 1)
             {
-                sEmbedLinkPath = ((Word._Document)d).InlineShapes.Item(EmbedNo + 1).LinkFormat.SourceFullName.ToString();
+                sEmbedLinkPath = d.InlineShapes.Item(EmbedNo + 1).LinkFormat.SourceFullName.ToString();
                 oExApp.ScreenUpdating = false;
                 wb = oExApp.Workbooks.Open(sEmbedLinkPath, 0, false, 5, "", "", false, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
             }
             else
             {
                 wb = ActivateEmbeddedExcelObject(EmbedNo + 1, ref d, ref ofrmMain);
-                DefaultWorksheetName = (Excel.Worksheet)wb.ActiveSheet;
-                string dd = DefaultWorksheetName.Name.ToString();
-                string sss = DefaultWorksheetName.Names.ToString();
+                oActiveSheet = (Excel.Worksheet)wb.ActiveSheet;
             }
 
             //this part is for cols
-            string iStartColString = iStartCol.ToString();
+            string sStartColName = iStartCol.ToString();
             string sStartCol = iStartCol.ToString() + iPosToStartRow.ToString();
             // Character codes above 'Z' (90) are written with an 'A' prefix. For example, code 91
             // gives "AA".
@@ -924,20 +915,18 @@ namespace CompareDocs_PDF
             {
                 sEndCol = "A" + Convert.ToChar(iEndCol1 - 90 + 64) + iRowNoEnd.ToString();
             }
-            string iEndColString1 = "";
-            string iEndColString2 = "";
+            string sFirstVisibleCol = "";
+            string sLastVisibleCol = "";
             try
             {
-                int iEndColString1int = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().IndexOf('$') + 1;
-                string sTempEndColString1 = ((ArrayList)(object)aEmbedExcel[4])[EmbedNo].ToString().Substring(1, iEndColString1int);
-                iEndColString1 = sTempEndColString1;
+                int iFirstColLength = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().IndexOf('$') + 1;
+                sFirstVisibleCol = ((ArrayList)aEmbedExcel[4])[EmbedNo].ToString().Substring(1, iFirstColLength);
             }
             catch { }
             try
             {
-                int iEndColStringint = ((ArrayList)(object)aEmbedExcel[5])[EmbedNo].ToString().IndexOf('$') + 1;
-                string sTempEndColString = ((ArrayList)(object)aEmbedExcel[5])[EmbedNo].ToString().Substring(1, iEndColStringint);
-                iEndColString2 = sTempEndColString;
+                int iLastColLength = ((ArrayList)aEmbedExcel[5])[EmbedNo].ToString().IndexOf('$') + 1;
+                sLastVisibleCol = ((ArrayList)aEmbedExcel[5])[EmbedNo].ToString().Substring(1, iLastColLength);
             }
             catch { }
             // A selection spanning several rows is painted in three ranges: the first row from the
@@ -947,9 +936,9 @@ namespace CompareDocs_PDF
             {
                 int iTempForMarkColor = ConverColorOfWordToExcel(iColorIndex);
                 sStartCol = iStartCol.ToString() + iPosToStartRow.ToString();
-                if (iEndColString2 != "")
+                if (sLastVisibleCol != "")
                 {
-                    sEndCol = iEndColString2.ToString() + iPosToStartRow;
+                    sEndCol = sLastVisibleCol + iPosToStartRow;
                 }
                 HighlightCellRange(wb, ref sStartCol, ref sEndCol, ref iTempForMarkColor);
                 try
@@ -959,18 +948,16 @@ namespace CompareDocs_PDF
                     {
                         int iTemStartRow = iPosToStartRow + 1;
                         int iTemEndRow = iRowNoEnd - 1;
-                        sStartCol = iEndColString1.ToString() + iTemStartRow.ToString();
-                        string sz = ((ArrayList)(object)aEmbedExcel[5])[EmbedNo].ToString();
+                        sStartCol = sFirstVisibleCol + iTemStartRow.ToString();
                         // Takes only one letter after the '$' of the last visible cell, so the
                         // middle rows use a single-letter column.
-                        string iEndColString12 = sz.Substring(1, 1);
-                        sEndCol = iEndColString12.ToString() + iTemEndRow;
+                        sEndCol = ((ArrayList)aEmbedExcel[5])[EmbedNo].ToString().Substring(1, 1) + iTemEndRow;
                         HighlightCellRange(wb, ref sStartCol, ref sEndCol, ref iTempForMarkColor);
                     }
                 }
                 catch { }
-                sStartCol = iEndColString1.ToString() + iRowNoEnd.ToString();
-                iEndCol1 = (char)(iEndColString1[0] + iCountOfTab);	// the last row's tabs count from its first column
+                sStartCol = sFirstVisibleCol + iRowNoEnd.ToString();
+                iEndCol1 = (char)(sFirstVisibleCol[0] + iCountOfTab);	// the last row's tabs count from its first column
                 sEndCol = iEndCol1.ToString() + iRowNoEnd;
                 HighlightCellRange(wb, ref sStartCol, ref sEndCol, ref iTempForMarkColor);
             }
@@ -983,20 +970,20 @@ namespace CompareDocs_PDF
                 MarkMergeCell(wb, ref iStartCol, ref iPosToStartRow, ref iEndCol1, ref iRowNoEnd, ref iTempForMarkColor);
             }
 
-            if (fSingleCell == 1)
+            if (fLinkedFile == 1)
             {
                 // Saving and updating the link shows the highlight in the Word copy of a linked
                 // object.
                 oPreviousLinkWB = wb;
-                sPreviousWorksheetName = wb.Application.ActiveWorkbook.Name.ToString();
+                sPreviousWorksheetName = wb.Application.ActiveWorkbook.Name;
                 wb.Save();
                 object oMissing1 = System.Type.Missing;
                 wb.Close(oMissing1, oMissing1, oMissing1);
                 oExApp.Quit();
-                ((Word._Document)d).InlineShapes.Item(EmbedNo + 1).LinkFormat.Update();
+                d.InlineShapes.Item(EmbedNo + 1).LinkFormat.Update();
                 try
                 {
-                    ((Word._Document)d).Characters.Item(1).Select();
+                    d.Characters.Item(1).Select();
                 }
                 catch { }
             }
@@ -1007,13 +994,13 @@ namespace CompareDocs_PDF
                 oPreviousLinkWB = null;
             }
             ofrmMain.Activate();
-            ((Word._Document)d).Activate();
-            Word.Document _Document = ((Word._Document)d).ActiveWindow.Document;
-            _Document.InlineShapes.Item(EmbedNo + 1).Select();
-            // Remembers what was marked so that ClearMaking can find the object again.
+            d.Activate();
+            Word.Document oActiveDoc = d.ActiveWindow.Document;
+            oActiveDoc.InlineShapes.Item(EmbedNo + 1).Select();
+            // Remembers what was marked so that ClearMarking can find the object again.
             iPreviousMarkObjectNo = EmbedNo + 1;
             iPreviousMarkRow = iPosToStartRow;
-            sPreviousMarkCol = iStartColString;
+            sPreviousMarkCol = sStartColName;
             sPreviousColNameEnd = iEndCol1.ToString();
             iPreviousNoOfRowEnd = iRowNoEnd;
             fClearMarking = true;
@@ -1024,12 +1011,12 @@ namespace CompareDocs_PDF
         /// </summary>
         private void MarkMergeCell(Excel.Workbook oWorkBook, ref char ColName, ref int NoOfRow, ref char ColNameEnd, ref int NoOfRowEnd, ref int ExcelColorIndex)
         {
-            object trickNullMissing = System.Type.Missing;
+            object oMissing = System.Type.Missing;
             try
             {
                 string c = ColName.ToString() + NoOfRow.ToString();
                 string h = ColNameEnd.ToString() + NoOfRowEnd;
-                string sCells = oWorkBook.Application.get_Range(c, h).MergeArea.get_Address(trickNullMissing, trickNullMissing, Excel.XlReferenceStyle.xlA1, trickNullMissing, trickNullMissing);
+                string sCells = oWorkBook.Application.get_Range(c, h).MergeArea.get_Address(oMissing, oMissing, Excel.XlReferenceStyle.xlA1, oMissing, oMissing);
                 if (sCells.Split(':').Length > 1)
                 {
                     ColName = (char)(ColName + 1);
@@ -1048,7 +1035,7 @@ namespace CompareDocs_PDF
         /// </summary>
         private int AddCountOfHiddenCols(ref int NoOfRow, ref int EmbedNo)
         {
-            string[] szHiddenRows = ((ArrayList)(object)aEmbedExcel[8])[EmbedNo].ToString().Split(',');
+            string[] szHiddenRows = ((ArrayList)aEmbedExcel[8])[EmbedNo].ToString().Split(',');
             int newProcessRow = NoOfRow;
             for (int j = szHiddenRows.Length, i = 1; i < j; i++)
             {
@@ -1069,7 +1056,7 @@ namespace CompareDocs_PDF
         /// </summary>
         private int AddCountOfHiddenRows(ref int NoOfRow, ref int EmbedNo)
         {
-            string[] szHiddenRows = ((ArrayList)(object)aEmbedExcel[6])[EmbedNo].ToString().Split(',');
+            string[] szHiddenRows = ((ArrayList)aEmbedExcel[6])[EmbedNo].ToString().Split(',');
             int newProcessRow = NoOfRow;
             for (int j = szHiddenRows.Length, i = 1; i < j; i++)
             {
@@ -1112,56 +1099,44 @@ namespace CompareDocs_PDF
                 {
                     try
                     {
-                        string sTemp1 = sArrays[c].Split(':')[1].ToString();
+                        string sAreaEnd = sArrays[c].Split(':')[1];
                         try
                         {
                             // Substring(3) drops "$X$" to leave the row. This assumes a
                             // single-letter column.
-                            string sTemp2 = sTemp1.Substring(3, sTemp1.Length - 3).ToString();
-                            LastStartNo = Convert.ToInt32(sTemp2.ToString());
+                            LastStartNo = Convert.ToInt32(sAreaEnd.Substring(3, sAreaEnd.Length - 3));
                         }
                         catch { }
                         try
                         {
-                            string sTemp3 = sTemp1.Substring(1, 1).ToString();
-                            string sTemp4 = sTemp3.ToString();
-                            char chCHAR = Convert.ToChar(sTemp4.ToString());
-                            int ii = chCHAR;
+                            int iAreaEndCol = Convert.ToChar(sAreaEnd.Substring(1, 1));
                             // The gap runs from the end of area c to the start of area c + 1. For
                             // the last area, c + 1 is out of range and that step is skipped.
-                            string sTemp5 = sArrays[c + 1].Split(':')[0].ToString();
-                            string sTemp6 = sTemp5.Substring(1, 1).ToString();
-                            char chCHAR1 = Convert.ToChar(sTemp6.ToString());
-                            int iii = chCHAR1;
-                            sHiddenColsText = sHiddenColsText + GetBetweenNO(ii, iii);
+                            int iNextAreaStartCol = Convert.ToChar(sArrays[c + 1].Split(':')[0].Substring(1, 1));
+                            sHiddenColsText = sHiddenColsText + GetBetweenNO(iAreaEndCol, iNextAreaStartCol);
                         }
                         catch { }
-                        string sTemp7 = sArrays[c + 1].Split(':')[0].ToString();
-                        int LastEndNo = Convert.ToInt32(sTemp7.Substring(3, sTemp7.Length - 3).ToString());
+                        string sNextAreaStart = sArrays[c + 1].Split(':')[0];
+                        int LastEndNo = Convert.ToInt32(sNextAreaStart.Substring(3, sNextAreaStart.Length - 3));
                         sHiddenRowsText = sHiddenRowsText + GetBetweenNO(LastStartNo, LastEndNo);
                     }
                     catch { }
                 }
 
                 #region issue 119: When First Row or Columne is Hidden, System Error Occurs
-                ((ArrayList)(object)aEmbedExcel[6]).Add(sHiddenRowsText.ToString());
-                ((ArrayList)(object)aEmbedExcel[8]).Add(sHiddenColsText.ToString());
+                ((ArrayList)aEmbedExcel[6]).Add(sHiddenRowsText);
+                ((ArrayList)aEmbedExcel[8]).Add(sHiddenColsText);
 
-                string sTempRowAndCol = "";
-                sTempRowAndCol = sArrays[sArrays.GetLowerBound(0)].ToString();
-                string sTemp8 = sTempRowAndCol.Split(':')[0].ToString();
-                ((ArrayList)(object)aEmbedExcel[4]).Add(sTemp8.ToString());
-                string sTempRowAndCol1 = sArrays[sArrays.GetUpperBound(0)].ToString();
-                string sTemp9 = sTempRowAndCol1.Split(':')[1].ToString();
-                ((ArrayList)(object)aEmbedExcel[5]).Add(sTemp9.ToString());
+                ((ArrayList)aEmbedExcel[4]).Add(sArrays[sArrays.GetLowerBound(0)].Split(':')[0]);
+                ((ArrayList)aEmbedExcel[5]).Add(sArrays[sArrays.GetUpperBound(0)].Split(':')[1]);
                 #endregion
             }
             catch
             {
-                ((ArrayList)(object)aEmbedExcel[4]).Add("");
-                ((ArrayList)(object)aEmbedExcel[5]).Add("");
-                ((ArrayList)(object)aEmbedExcel[6]).Add("");
-                ((ArrayList)(object)aEmbedExcel[8]).Add("");
+                ((ArrayList)aEmbedExcel[4]).Add("");
+                ((ArrayList)aEmbedExcel[5]).Add("");
+                ((ArrayList)aEmbedExcel[6]).Add("");
+                ((ArrayList)aEmbedExcel[8]).Add("");
             }
         }
         /// <summary>
@@ -1169,7 +1144,7 @@ namespace CompareDocs_PDF
         /// own colours come back.
         /// Returns true only when there was a marking to clear and no exception was raised.
         /// </summary>
-        public bool ClearMaking()
+        public bool ClearMarking()
         {
             try
             {
@@ -1184,20 +1159,20 @@ namespace CompareDocs_PDF
                         }
                     }
                     catch { }
-                    ((Word._Document)d).Activate();
+                    d.Activate();
                     Excel.Application oExApp = new Excel.ApplicationClass();
                     Excel.Workbook wb;
-                    int fSingleCell = 0;
+                    int fLinkedFile = 0;
                     try
                     {
                         // Falls back to the embedded path when the object index is unknown.
-                        fSingleCell = (int)((ArrayList)(object)aEmbedExcel[10])[iPreviousMarkObjectNo - 1];
+                        fLinkedFile = (int)((ArrayList)aEmbedExcel[10])[iPreviousMarkObjectNo - 1];
                     }
-                    catch { ; }
+                    catch { }
                     string sEmbedLinkPath = "";
-                    if (fSingleCell == 1)
+                    if (fLinkedFile == 1)
                     {
-                        sEmbedLinkPath = ((Word._Document)d).InlineShapes.Item(iPreviousMarkObjectNo).LinkFormat.SourceFullName.ToString();
+                        sEmbedLinkPath = d.InlineShapes.Item(iPreviousMarkObjectNo).LinkFormat.SourceFullName.ToString();
                         wb = oExApp.Workbooks.Open(sEmbedLinkPath, 0, false, 5, "", "", true, Excel.XlPlatform.xlWindows, "", true, false, 0, true);
                     }
                     else
@@ -1205,20 +1180,20 @@ namespace CompareDocs_PDF
                         wb = ActivateEmbeddedExcelObject(iPreviousMarkObjectNo, ref d, ref ofrmMain); 
                     }
                     RestoreCellColours(wb);
-                    if (fSingleCell == 1)
+                    if (fLinkedFile == 1)
                     {
                         wb.Save();
                         object oMissing1 = System.Type.Missing;
                         wb.Close(oMissing1, oMissing1, oMissing1);
                         oExApp.Quit();
-                        ((Word._Document)d).InlineShapes.Item(iPreviousMarkObjectNo).LinkFormat.Update();
+                        d.InlineShapes.Item(iPreviousMarkObjectNo).LinkFormat.Update();
                     }
                     else
                     {
                         WorkBookClose(wb, ref ofrmMain);
                     }
                     ofrmMain.Activate();
-                    ((Word._Document)d).Activate();
+                    d.Activate();
                     fClearMarking = false;
                     return true;
                 }

@@ -433,7 +433,7 @@ namespace CompareDocs_PDF
 				ofrmMain.bDocument=false;
 				ofrmMain.ImLb.Clear();
 				if(ofrmMain.oEmbedExcel!=null && ofrmMain.oEmbedExcel.sPreviousWorksheetName!=null)
-					ofrmMain.oEmbedExcel.ClearMaking();
+					ofrmMain.oEmbedExcel.ClearMarking();
 				// OK and Cancel are disabled before the long work because the DoEvents loops below
 				// keep pumping messages, and a second click would re-enter this handler.
 				cmdOK.Enabled=false;
@@ -838,7 +838,7 @@ namespace CompareDocs_PDF
 						WriteXML(ProcessFilePath.ToString(),"");
 					}
 					string NewFile, OldFile;
-					NewFile=txtFilePath.Text.Trim().Substring(txtFilePath.Text.ToString().LastIndexOf("\\")+1);
+					NewFile=txtFilePath.Text.Trim().Substring(txtFilePath.Text.LastIndexOf("\\")+1);
 					OldFile=lstFileList.Items[0].ToString().Substring(lstFileList.Items[0].ToString().LastIndexOf("\\")+1);
 					ofrmMain.sProcessedLabel  =lstFileList.Items[0].ToString();
 					if(OldFile.ToLower().EndsWith(".doc") || OldFile.ToLower ().EndsWith(".rtf"))
