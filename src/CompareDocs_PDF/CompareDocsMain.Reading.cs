@@ -33,9 +33,9 @@ namespace CompareDocs_PDF
 				}
                 else if (sProcessedLabel.ToLower().EndsWith(".txt"))
 				{
-					mshtml.IHTMLDocument2 atag = (mshtml.IHTMLDocument2)browProcessed.Document;
-					sProcessText = atag.body.innerText;
-					atag = null;
+					mshtml.IHTMLDocument2 oTextDoc = (mshtml.IHTMLDocument2)browProcessed.Document;
+					sProcessText = oTextDoc.body.innerText;
+					oTextDoc = null;
 					System.Text.StringBuilder sb = new System.Text.StringBuilder(sProcessText);
                     if (IgnorePageNumberFooter == true)
                     {
@@ -253,7 +253,7 @@ namespace CompareDocs_PDF
 				{
 					if (Convert.ToInt32(aIndex[i]) == 0)
 					{
-						sb.Insert(0, " ");;
+						sb.Insert(0, " ");
 					}
 					else if(sb[Convert.ToInt32(aIndex[i])] == ' ' || sb[Convert.ToInt32(aIndex[i])] == '\a' || sb[Convert.ToInt32(aIndex[i])] == '\t')
 					{
@@ -276,19 +276,19 @@ namespace CompareDocs_PDF
 					}
 				}
 			}
-			catch{;}
+			catch{}
 		}
         System.Text.StringBuilder ExtractData(ref Word.Document WordDocument, char What)
         {
-            ((Word._Document)WordDocument).Activate();
+            WordDocument.Activate();
             // Field codes are switched only when they are currently hidden, and switched back
             // under the same check, so the user's view setting is kept.
-            if (((Word._Document)WordDocument).ActiveWindow.View.ShowFieldCodes == false)
+            if (WordDocument.ActiveWindow.View.ShowFieldCodes == false)
             {
                 FieldCodes(true, ref WordDocument);
             }
-            System.Text.StringBuilder sb = new System.Text.StringBuilder((string)((Word._Document)WordDocument).Content.Text);
-            if (((Word._Document)WordDocument).ActiveWindow.View.ShowFieldCodes == false)
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(WordDocument.Content.Text);
+            if (WordDocument.ActiveWindow.View.ShowFieldCodes == false)
             {
                 FieldCodes(false, ref WordDocument);
             }
@@ -328,8 +328,7 @@ namespace CompareDocs_PDF
                 }
 
                 panMessage.Text = "";
-                System.Text.StringBuilder sb1 = new System.Text.StringBuilder(s);
-                sb = sb1;
+                sb = new System.Text.StringBuilder(s);
             }
             catch { }
             // Control char 1 is turned into a space here, after integration, so the Excel merge
@@ -520,12 +519,12 @@ namespace CompareDocs_PDF
                 Word._Document oDoc = NewWddoc;
                 // Fields are walked from last to first because Unlink removes a field from the
                 // collection, and walking forward would skip the field after each removed one.
-                for (int j = ((Word._Document)oDoc).Fields.Count; j > 0; j--)
+                for (int j = oDoc.Fields.Count; j > 0; j--)
                 {
-                    string progiD = "";
+                    string progID = "";
                     try
                     {
-                        progiD = ((Word._Document)oDoc).Fields.Item(j).OLEFormat.ProgID.ToString();
+                        progID = oDoc.Fields.Item(j).OLEFormat.ProgID.ToString();
                     }
                     catch
                     {
@@ -537,14 +536,14 @@ namespace CompareDocs_PDF
                         // Embedded Excel sheets and charts are left as objects with codes hidden
                         // so the embedded-Excel conversion can still find them; every other field
                         // is unlinked to plain result text.
-                        if ((progiD == "Excel.Sheet.8") || (progiD == "Excel.Chart.8"))
+                        if ((progID == "Excel.Sheet.8") || (progID == "Excel.Chart.8"))
                         {
-                            ((Word._Document)oDoc).Fields.Item(j).ShowCodes = false;
+                            oDoc.Fields.Item(j).ShowCodes = false;
                         }
                         else
                         {
-                            ((Word._Document)oDoc).Fields.Item(j).ShowCodes = bStatus;
-                            ((Word._Document)oDoc).Fields.Item(j).Unlink();
+                            oDoc.Fields.Item(j).ShowCodes = bStatus;
+                            oDoc.Fields.Item(j).Unlink();
                         }
                     }
                     catch

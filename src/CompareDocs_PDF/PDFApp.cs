@@ -35,7 +35,7 @@ namespace CompareDocs_PDF
 		
 		private int iTotalPages=0;
 		private General GNO;
-		private bool bEncryted = false;
+		private bool bCanAnnotate = false;
 		
 		public string orgTextWithBellChar;
 
@@ -57,8 +57,8 @@ namespace CompareDocs_PDF
             
             rect Client;
             Client.Bottom = panel4.Height;
-            Client.Left_Renamed = 1;
-            Client.Right_Renamed = panel4.Width;
+            Client.Left = 1;
+            Client.Right = panel4.Width;
             Client.Top = 1;
 
             if (hWnd > 1)
@@ -146,10 +146,10 @@ namespace CompareDocs_PDF
 				PDFHighLighter.PDFHighLighter.PDFHighLighter oHl = new PDFHighLighter.PDFHighLighter.PDFHighLighter();
 				// AddAnnot returning false is treated as a file that cannot take annotations.
 				// After that, Mark calls are skipped and only the focus selection is shown.
-				bEncryted = oHl.AddAnnot(ref oPDDoc);
+				bCanAnnotate = oHl.AddAnnot(ref oPDDoc);
 				
 
-				if(!bEncryted)
+				if(!bCanAnnotate)
 				{
 					MessageBox.Show("This File is Encrypted, Mismatches will not be highlighted","Info",MessageBoxButtons.OK,MessageBoxIcon.Information);
 				}
@@ -346,10 +346,10 @@ namespace CompareDocs_PDF
 			try
 			{
 				Acrobat.CAcroAVPageView oAVPageView = (Acrobat.CAcroAVPageView)oAVDoc.GetAVPageView();
-				int b=oPDDoc.GetNumPages();
-				Acrobat.CAcroPDPage oPDPage = (Acrobat.CAcroPDPage)oPDDoc.AcquirePage(b-1);
+				int iPageCount=oPDDoc.GetNumPages();
+				Acrobat.CAcroPDPage oPDPage = (Acrobat.CAcroPDPage)oPDDoc.AcquirePage(iPageCount-1);
 				Acrobat.CAcroPoint oPoint=(Acrobat.CAcroPoint)oPDPage.GetSize();
-				oAVPageView.GoTo(b-1);
+				oAVPageView.GoTo(iPageCount-1);
 				oAVPageView.ScrollTo((short)0 , (short)oPoint.y);
 			}
 			catch
@@ -383,7 +383,7 @@ namespace CompareDocs_PDF
                                 // The word count comes from the text without bell characters,
                                 // while the offset is worked out on orgTextWithBellChar.
                                 int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar, ' ');
-                                if (bEncryted)
+                                if (bCanAnnotate)
                                 {
                                     Mark(iOffSet, iCnt1, 0, TextToMark_WithOutBellChar);
                                 }
@@ -395,7 +395,7 @@ namespace CompareDocs_PDF
 
                                 int iOffSet = CalWords(aPageDetail[i - 1], iStart, iLength, i);
                                 int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar, ' ');
-                                if (bEncryted)
+                                if (bCanAnnotate)
                                 {
                                     Mark(iOffSet, iCnt1, i, TextToMark_WithOutBellChar);
                                 }
@@ -412,7 +412,7 @@ namespace CompareDocs_PDF
                                     int iOffSet = CalWords(0, iStart, aPageDetail[0] - iStart, 0);
 
                                     int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar.Substring(0, aPageDetail[0] - iStart), ' ');
-                                    if (bEncryted)
+                                    if (bCanAnnotate)
                                     {
                                         Mark(iOffSet, iCnt1, 0, TextToMark_WithOutBellChar.Substring(0, aPageDetail[0] - iStart));
                                     }
@@ -420,7 +420,7 @@ namespace CompareDocs_PDF
                                 }
                                 catch
                                 { }
-                                if (!bEncryted)
+                                if (!bCanAnnotate)
                                     return;
                                 // The first page's share is aPageDetail[0]-iStart characters of
                                 // the marked text. Whatever is left starts at word 0 of the next
@@ -439,7 +439,7 @@ namespace CompareDocs_PDF
                                     int iOffSet = CalWords(aPageDetail[i - 1], iStart, aPageDetail[i] - iStart, i);
 
                                     int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar.Substring(0, aPageDetail[i] - iStart), ' ');
-                                    if (bEncryted)
+                                    if (bCanAnnotate)
                                     {
                                         Mark(iOffSet, iCnt1, i, TextToMark_WithOutBellChar.Substring(0, aPageDetail[i] - iStart));
                                     }
@@ -447,7 +447,7 @@ namespace CompareDocs_PDF
                                 }
                                 catch
                                 { }
-                                if (!bEncryted)
+                                if (!bCanAnnotate)
                                     return;
                                 int iRestStart = aPageDetail[i] - iStart;
                                 int iRestLength = iLength - (aPageDetail[i] - iStart);
@@ -477,12 +477,12 @@ namespace CompareDocs_PDF
                                 int iOffSet = CalWords(0, iStart, aPageDetail[0] - iStart, 0);
                                 iPagelen = aPageDetail[0] - iStart;
                                 int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar.Substring(0, iPagelen), ' ');
-                                if (bEncryted)
+                                if (bCanAnnotate)
                                 {
                                     Mark(iOffSet, iCnt1, 0, TextToMark_WithOutBellChar.Substring(0, iPagelen));
                                 }
                                 Focus(iOffSet, i);
-                                if (!bEncryted)
+                                if (!bCanAnnotate)
                                     return;
 
                                 for (int j = i + 1; j < iLoopPos; j++)
@@ -509,13 +509,13 @@ namespace CompareDocs_PDF
                                 iPagelen = aPageDetail[i] - iStart;
 
                                 int iCnt1 = GNO.WordCount(TextToMark_WithOutBellChar.Substring(0, iPagelen), ' ');
-                                if (bEncryted)
+                                if (bCanAnnotate)
                                 {
 
                                     Mark(iOffSet, iCnt1, i, TextToMark_WithOutBellChar.Substring(0, iPagelen));
                                 }
                                 Focus(iOffSet, i);
-                                if (!bEncryted)
+                                if (!bCanAnnotate)
                                     return;
                                 for (int j = i + 1; j < iLoopPos; j++)
                                 {
@@ -552,22 +552,22 @@ namespace CompareDocs_PDF
         private void Mark(int iStart, int iCount, int iPageNo,string sText)
         {
                 aAnnot.Add(iPageNo);
-                string[] MyStringArray;
+                string[] aLines;
                 // The text is split at line breaks. Each line is then matched from where the
                 // previous line finished, so line ends in the PDF line up with the text.
                 char[] Del = new char[] { '\n' };
                 // Split the string 
-                MyStringArray = sText.Split(Del);
+                aLines = sText.Split(Del);
 
-                int i = CountScreenWords(iStart, GNO.WordCount(MyStringArray[0].ToString(), ' '), iPageNo);
+                int i = CountScreenWords(iStart, GNO.WordCount(aLines[0], ' '), iPageNo);
 
-                for (int j = 1; (j < (MyStringArray.Length)); j++)
+                for (int j = 1; (j < (aLines.Length)); j++)
                 {
-                    i = CountScreenWords(i, GNO.WordCount(MyStringArray[j].ToString(), ' '), iPageNo);
+                    i = CountScreenWords(i, GNO.WordCount(aLines[j], ' '), iPageNo);
                 }
         }
 
-        private void MethodII(int iStart, int iCount, int iPageNo)
+        private void HighLightByLines(int iStart, int iCount, int iPageNo)
         {
             aAnnot.Add(iPageNo);
             PDFHighLighter.PDFHighLighter.PDFHighLighter pdHlight = new PDFHighLighter.PDFHighLighter.PDFHighLighter();
@@ -626,7 +626,7 @@ namespace CompareDocs_PDF
 
             oAVDoc.SetTextSelection(oSelectText);
             oAVDoc.ShowTextSelect();
-            if (bEncryted)
+            if (bCanAnnotate)
             {
                 oAVDoc.ClearSelection();
             }
@@ -643,14 +643,14 @@ namespace CompareDocs_PDF
             int iCharsBefore = iStart - iPageStart;
             string sTemp = orgTextWithBellChar.Substring(iPageStart, iCharsBefore);
             string sWords = sTemp.Replace('\n', ' ');
-            string[] MyStringArray;
+            string[] aWords;
             char[] delimiter = new char[] {' '};
             // Split the string 
-            MyStringArray  = sWords.Split (delimiter);
+            aWords  = sWords.Split (delimiter);
             int iLen =0 ;
-            for(int i=0; i<MyStringArray.Length;i++)
+            for(int i=0; i<aWords.Length;i++)
             {
-                if(MyStringArray[i]!="")
+                if(aWords[i]!="")
                 {
                     iLen = iLen + 1;
                 }
@@ -681,7 +681,7 @@ namespace CompareDocs_PDF
 			while(true)
 			{
                         
-				int iRetPos = Test1(iNoOfWordsAvail,TrialLength + 1,ref oPDPage);
+				int iRetPos = CountJoinedWordsBeforeBreak(iNoOfWordsAvail,TrialLength + 1,ref oPDPage);
 				if(iRetPos==0)
 				{
 					iNoOfWordsAvail = iNoOfWordsAvail + TrialLength;
@@ -747,7 +747,7 @@ namespace CompareDocs_PDF
 			int TrialLength = iNoOfWords;
 			while(true)
 			{
-				int iRetPos = Test(iNoOfWordsAvail,TrialLength + 1,ref oPDPage);
+				int iRetPos = CountJoinedWords(iNoOfWordsAvail,TrialLength + 1,ref oPDPage);
 				if(iRetPos==0)
 				{
 					iNoOfWordsAvail = iNoOfWordsAvail + TrialLength;
@@ -763,7 +763,7 @@ namespace CompareDocs_PDF
 			return iNoOfWordsAvail;
 		}
 
-		private int Test1(int iStart,int iCount,ref Acrobat.CAcroPDPage pdpage)
+		private int CountJoinedWordsBeforeBreak(int iStart,int iCount,ref Acrobat.CAcroPDPage pdpage)
 		{
 			try
 			{
@@ -779,14 +779,12 @@ namespace CompareDocs_PDF
 				{
 					i = oSelectText.GetNumText() - iCount;
 				}
-				string txtsa = "";
 				// Counts entries that do not end in a space. Each such entry is joined to the next
 				// one on screen, so the window must grow by one.
 				for(int j=0; j<iNoOfText;j++)
 				{
 					
 					string sText = oSelectText.GetText(j);
-					txtsa = txtsa + sText;
 					if(!sText.EndsWith(" "))
 					{
 						if(sText.EndsWith("\r\n"))
@@ -817,7 +815,7 @@ namespace CompareDocs_PDF
 			}
 		}
 
-		private int Test(int iStart,int iCount,ref Acrobat.CAcroPDPage pdpage)
+		private int CountJoinedWords(int iStart,int iCount,ref Acrobat.CAcroPDPage pdpage)
 		{
 			try
 			{
@@ -831,12 +829,10 @@ namespace CompareDocs_PDF
 				{
 					i = oSelectText.GetNumText() - iCount;
 				}
-				string txtsa = "";
 				for(int j=0; j<iNoOfText;j++)
 				{
 					
 					string sText = oSelectText.GetText(j);
-					txtsa = txtsa + sText;
 					if((!sText.EndsWith(" ")) && (!sText.EndsWith("\r\n")))
 					{
 						iNoOfWord = iNoOfWord +1;
@@ -862,8 +858,8 @@ namespace CompareDocs_PDF
             Acrobat.CAcroPDTextSelect oSelectText = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList));
             Acrobat.CAcroRect oRect = (Acrobat.CAcroRect)(oSelectText.GetBoundingRect());
 
-            int pb = oRect.Top;
-            int pc = oRect.bottom;
+            int iTop = oRect.Top;
+            int iBottom = oRect.bottom;
 
             Acrobat.CAcroHiliteList oHiLightList1 = (Acrobat.CAcroHiliteList)Interaction.CreateObject("AcroExch.HiliteList", "");
             oHiLightList1.Add((short)iStart, (short)1);
@@ -871,14 +867,14 @@ namespace CompareDocs_PDF
             Acrobat.CAcroPDTextSelect oSelectText1 = (Acrobat.CAcroPDTextSelect)(pdpage.CreateWordHilite(oHiLightList1));
             Acrobat.CAcroRect oRect1 = (Acrobat.CAcroRect)(oSelectText1.GetBoundingRect());
            
-            int p1 = oRect1.Top;
-            int p2 = oRect1.bottom ;
+            int iFirstTop = oRect1.Top;
+            int iFirstBottom = oRect1.bottom ;
             oSelectText.Destroy();
             oSelectText1.Destroy();
 
             
 
-            if (pb == p1 && pc == p2)
+            if (iTop == iFirstTop && iBottom == iFirstBottom)
                 return false;
             else
                 return true;

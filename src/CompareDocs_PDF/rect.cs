@@ -6,9 +6,9 @@ namespace CompareDocs_PDF
 	[StructLayout(LayoutKind.Sequential)]
 	public struct rect
 	{
-		public int Left_Renamed;
+		public int Left;
 		public int Top;
-		public int Right_Renamed;
+		public int Right;
 		public int Bottom;
 	}
 }

@@ -38,7 +38,7 @@ namespace MarkDocuments
 		/// scrolls past it. The three steps are separate try blocks, so a failure in one does not
 		/// stop the others.
 		/// </summary>
-		public void HighLightText(AxWebBrowser oWebBrowser,int iStartingCharPosToHighlight, int iNoOfCharsToHighlight, object oHighlighColor, string sProcessText,ref int OgfLen2)
+		public void HighLightText(AxWebBrowser oWebBrowser,int iStartingCharPosToHighlight, int iNoOfCharsToHighlight, object oHighlighColor, string sProcessText,ref int iTextLength)
 		{
 			IHTMLDocument2 activeDocument2 =(IHTMLDocument2)oWebBrowser.Document;
 			activeDocument2.selection.empty();
@@ -92,8 +92,8 @@ namespace MarkDocuments
 
                 // Selecting a point 50 characters past the end makes the browser scroll the
                 // highlight into view with some text after it. It is skipped when that point would
-                // pass OgfLen2.
-                if (OgfLen2 > iStartingCharPosToHighlight + iNoOfCharsToHighlight + 50)
+                // pass iTextLength.
+                if (iTextLength > iStartingCharPosToHighlight + iNoOfCharsToHighlight + 50)
                 {
                     IHTMLTxtRange range1 = (IHTMLTxtRange)activeDocument2.selection.createRange();
 
@@ -111,7 +111,7 @@ namespace MarkDocuments
 		/// Text holding "\a" cell markers is painted piece by piece, so the markers between the
 		/// pieces are never highlighted.
 		/// </summary>
-		public void WordHighlight_Range(ref Word.Document doc , int iColorIndex, int iLenToHighLight,object oUnitToHighLight,int start1, ref string TextToMark__new, int iSeletedIndex)
+		public void WordHighlight_Range(ref Word.Document doc , int iColorIndex, int iLenToHighLight,object oUnitToHighLight,int start1, ref string sNewTextToMark, int iSeletedIndex)
 		{
             Word.WdColorIndex oWdColorIndex = (Word.WdColorIndex)iColorIndex;
 			
@@ -132,10 +132,10 @@ namespace MarkDocuments
 			}
 			iPrevStartingCharPosToHighlight_org = start1;
 			iPrevNoOfCharsToHighlight_org = iLenToHighLight;
-			sPrevTextToMark = TextToMark__new;
+			sPrevTextToMark = sNewTextToMark;
 
 
-            string sTextToMark = TextToMark__new;
+            string sTextToMark = sNewTextToMark;
             int iLen2 = sTextToMark.Length;
             // "\a\a" marks the end of a row inside the selected text, and a single "\a" marks the
             // end of a cell.
@@ -333,7 +333,7 @@ namespace MarkDocuments
         /// so that one bad piece does not stop the rest.
         /// </summary>
         public void WordHighlight_Range_Table(ref Word.Document doc, Word.WdColorIndex ColorIndex,
-            int iLenToHighLight, object oUnitToHighLight, int start1, ref string TextToMark__new)
+            int iLenToHighLight, object oUnitToHighLight, int start1, ref string sNewTextToMark)
         {
 
             object oStartPos1 = start1;
