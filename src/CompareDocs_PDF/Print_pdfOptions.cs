@@ -6,7 +6,7 @@ namespace CompareDocs_PDF
 {
 	/// <summary>
 	/// Asks which pages of a PDF to print: all, or a range within 1 to the page count. OK sets the
-	/// print dialog's pg_start, pg_end and bPrintClient; Cancel leaves bPrintClient false.
+	/// print dialog's pg_start, pg_end and bPrintConfirmed; Cancel leaves bPrintConfirmed false.
 	/// </summary>
 	public class Print_pdfOptions : System.Windows.Forms.Form
 	{
@@ -90,7 +90,7 @@ namespace CompareDocs_PDF
 			}
 			ofrmPrint.pg_start = iFrom;
 			ofrmPrint.pg_end = iTo;
-			ofrmPrint.bPrintClient = true;
+			ofrmPrint.bPrintConfirmed = true;
 			this.Close();
 		}
 	}

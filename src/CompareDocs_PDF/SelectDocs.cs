@@ -27,7 +27,7 @@ namespace CompareDocs_PDF
 			private System.Windows.Forms.Button cmdInput;
 			private System.Windows.Forms.Button cmdOutput;
 			#region Object Declarations
-			private object oWordDoc = null;
+			private object oTempFile = null;
 			private System.Windows.Forms.OpenFileDialog filMain;
 			private CompareDocsMain ofrmMain;
 		#endregion
@@ -37,7 +37,7 @@ namespace CompareDocs_PDF
 		#endregion
 		object ProcessFilePath;
 		private bool bProcessIsWordDoc;
-		object o1=null;
+		object oNone=null;
 		internal System.Windows.Forms.PictureBox pictureBox3;
 		internal System.Windows.Forms.PictureBox pictureBox5;
 		private System.ComponentModel.Container components = null;
@@ -446,7 +446,7 @@ namespace CompareDocs_PDF
 
 				try
 				{
-					FileAttributes myfilearr=FileAttributes.Normal ;
+					FileAttributes oAttributes=FileAttributes.Normal ;
 				
 					ofrmMain.secondPart.ToolTipText=null;
 					ofrmMain.secondPart.Text="";
@@ -460,7 +460,7 @@ namespace CompareDocs_PDF
 						//remember the previously loaded pdf file
 						string sPreviousPdf="";
 						if(ofrmMain.sLoadedPdfFileName!=null)
-							sPreviousPdf=ofrmMain.sLoadedPdfFileName.ToString();
+							sPreviousPdf=ofrmMain.sLoadedPdfFileName;
 						// Both Acrobat wrappers are released before ObjectInitPDF creates new
 						// ones.
 						if(ofrmMain.oPDFApp!=null)
@@ -486,16 +486,15 @@ namespace CompareDocs_PDF
 						// "C:\in\Report.PDF" becomes Temp\<guid>.pdf, and the same name is rebuilt
 						// on the next two lines.
 						File.Copy(sThisFile,Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf(".")),true);
-						oWordDoc=Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf("."));
-						object sThisDoc=Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf("."));
+						oTempFile=Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf("."));
 
-						ofrmMain.sLoadedPdfFileName=(string)oWordDoc ;
+						ofrmMain.sLoadedPdfFileName=(string)oTempFile ;
 						
 						// The temp copy stays read-only while Acrobat opens it and the XML is
 						// written, then is set back to Normal.
-						myfilearr =FileAttributes.ReadOnly;
-						File.SetAttributes(oWordDoc.ToString (),myfilearr);
-						ofrmMain.oPDFApp.oAVDoc.OpenInWindowEx((string)sThisDoc ,ofrmMain.panel4.Handle .ToInt32 (),2,1,0,5,(short)2,0,50,50);
+						oAttributes =FileAttributes.ReadOnly;
+						File.SetAttributes(oTempFile.ToString (),oAttributes);
+						ofrmMain.oPDFApp.oAVDoc.OpenInWindowEx((string)oTempFile ,ofrmMain.panel4.Handle .ToInt32 (),2,1,0,5,(short)2,0,50,50);
 						//telling pdf acrobat is not in fullscreen mode
 						ofrmMain.oPDFApp.IntAvDoc();
 						this.Refresh();
@@ -517,9 +516,9 @@ namespace CompareDocs_PDF
 						{
 							sDocFilePath="";
 						}
-						WriteXML(oWordDoc.ToString(),sDocFilePath);
-						myfilearr=FileAttributes.Normal ;
-						File.SetAttributes(oWordDoc.ToString (),myfilearr);
+						WriteXML(oTempFile.ToString(),sDocFilePath);
+						oAttributes=FileAttributes.Normal ;
+						File.SetAttributes(oTempFile.ToString (),oAttributes);
 						//assign label text for source file
 						ofrmMain.sClientLabel =txtFilePath.Text ;
 						// Must run before the bProcessIsWordDoc test below, because LoadHtml is
@@ -529,8 +528,8 @@ namespace CompareDocs_PDF
 						if( bProcessIsWordDoc && ofrmMain.axWebBrowser2.LocationURL =="")
 						{
 							object oPath;
-							oPath=oWordDoc.ToString().Replace(".rtf","").Replace(".doc","") +"D.doc";
-							ofrmMain.axWebBrowser2.Navigate2(ref  oPath, ref o1, ref o1, ref o1, ref o1);   
+							oPath=oTempFile.ToString().Replace(".rtf","").Replace(".doc","") +"D.doc";
+							ofrmMain.axWebBrowser2.Navigate2(ref  oPath, ref oNone, ref oNone, ref oNone, ref oNone);   
 							// Blocks until the companion document is loaded while still pumping
 							// messages; the cast below needs the loaded Document.
 							while(ofrmMain.axWebBrowser2.ReadyState!=tagREADYSTATE.READYSTATE_COMPLETE )
@@ -579,13 +578,13 @@ namespace CompareDocs_PDF
 				}//End of Try
 				catch(Exception ex)
 				{
-					o1=null;
-					oWordDoc="about:blank";
+					oNone=null;
+					oTempFile="about:blank";
 					ofrmMain.NewWddoc=null;
 					if(ofrmMain.browProcessed!=null)
 						ofrmMain.browProcessed.Dispose();
 					ofrmMain.InitBrowProcessed();
-					ofrmMain.browProcessed.Navigate2(ref oWordDoc, ref o1, ref o1, ref o1, ref o1);
+					ofrmMain.browProcessed.Navigate2(ref oTempFile, ref oNone, ref oNone, ref oNone, ref oNone);
 
 					MessageBox.Show(ex.Message,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				}
@@ -641,14 +640,14 @@ namespace CompareDocs_PDF
 						}
 
 					}
-					const string str2 ="File";
-					XmlNode xmln =xmld.CreateNode(XmlNodeType.Element, str2, xmld.NamespaceURI);
+					const string sFileElement ="File";
+					XmlNode xmln =xmld.CreateNode(XmlNodeType.Element, sFileElement, xmld.NamespaceURI);
 
 					xmln.InnerText =sCurrentFile ;
 					xmld.DocumentElement.ChildNodes.Item (1).AppendChild(xmln);
 					if(ofrmMain.axWebBrowser2.LocationURL =="")
 					{
-						xmln =xmld.CreateNode(XmlNodeType.Element, str2, xmld.NamespaceURI);
+						xmln =xmld.CreateNode(XmlNodeType.Element, sFileElement, xmld.NamespaceURI);
 
 						// Records the Word companion name, e.g. "...\xtempPro.doc" becomes
 						// "...\xtempProD.doc"; every ".doc" and ".rtf" in the path is removed, not
@@ -665,7 +664,7 @@ namespace CompareDocs_PDF
 						// Strips bin, Debug and Release so Icons resolves from the project folder
 						// when run from a build output, e.g. "C:\app\bin\Debug" becomes
 						// "C:\app\\\" and then "C:\app\\\Icons\".
-						string TargPath=System.Windows .Forms .Application  .StartupPath .Replace ("\\bin","\\").Replace ("\\Debug","\\").Replace ("\\Release","\\");;
+						string TargPath=System.Windows .Forms .Application  .StartupPath .Replace ("\\bin","\\").Replace ("\\Debug","\\").Replace ("\\Release","\\");
 						if(TargPath.EndsWith("\\"))
 							TargPath+="Icons\\";
 						else
@@ -706,7 +705,7 @@ namespace CompareDocs_PDF
 						sBrowserDoc=ofrmMain.browProcessed.LocationURL.ToString();
 					}
 					string Path=System.IO.Path.GetTempPath();
-					FileAttributes myfilearr=FileAttributes.Normal ;
+					FileAttributes oAttributes=FileAttributes.Normal ;
 					if(sThisFile.ToLower().EndsWith(".doc"))
 					{
 
@@ -716,34 +715,34 @@ namespace CompareDocs_PDF
 						if("file:///" + Path.Replace(" ","%20").Replace ("\\","/") + ofrmMain.sGuid +"tempPro.doc"!=sBrowserDoc)
 						{
 							File.Copy(sThisFile,Path + ofrmMain.sGuid +"tempPro.doc",true);
-							oWordDoc=Path + ofrmMain.sGuid +"tempPro.doc";
+							oTempFile=Path + ofrmMain.sGuid +"tempPro.doc";
 						}
 						else
 						{
 							File.Copy(sThisFile,Path + ofrmMain.sGuid +"tempPro1.doc",true);
-							oWordDoc=Path + ofrmMain.sGuid +"tempPro1.doc";
+							oTempFile=Path + ofrmMain.sGuid +"tempPro1.doc";
 						}
-						ProcessFilePath=oWordDoc ;
+						ProcessFilePath=oTempFile ;
 				
-						myfilearr =FileAttributes.ReadOnly;
-						File.SetAttributes(oWordDoc.ToString (),myfilearr);
+						oAttributes =FileAttributes.ReadOnly;
+						File.SetAttributes(oTempFile.ToString (),oAttributes);
 					}
 					else if(sThisFile.ToLower().EndsWith(".rtf"))
 					{
 						if("file:///" + Path.Replace(" ","%20").Replace ("\\","/") + ofrmMain.sGuid +"tempPro.rtf"!=sBrowserDoc)
 						{
 							File.Copy(sThisFile,Path + ofrmMain.sGuid +"tempPro.rtf",true);
-							oWordDoc=Path + ofrmMain.sGuid +"tempPro.rtf";
+							oTempFile=Path + ofrmMain.sGuid +"tempPro.rtf";
 						}
 						else
 						{
 							File.Copy(sThisFile,Path + ofrmMain.sGuid +"tempPro1.rtf",true);
-							oWordDoc=Path + ofrmMain.sGuid +"tempPro1.rtf";
+							oTempFile=Path + ofrmMain.sGuid +"tempPro1.rtf";
 						}
-						ProcessFilePath=oWordDoc ;
+						ProcessFilePath=oTempFile ;
 				
-						myfilearr =FileAttributes.ReadOnly;
-						File.SetAttributes(oWordDoc.ToString (),myfilearr);
+						oAttributes =FileAttributes.ReadOnly;
+						File.SetAttributes(oTempFile.ToString (),oAttributes);
 					}
 					else if(sThisFile.ToLower().EndsWith(".pdf"))
 					{
@@ -757,8 +756,8 @@ namespace CompareDocs_PDF
 							ofrmMain.InitBrowProcessed();
 						}
 						File.Copy(sThisFile,Path + sThisGuid +"tempPro.pdf",true);
-						oWordDoc=Path + sThisGuid +"tempPro.pdf";
-						ProcessFilePath=oWordDoc ;
+						oTempFile=Path + sThisGuid +"tempPro.pdf";
+						ProcessFilePath=oTempFile ;
 					}
 					
 					try
@@ -781,7 +780,7 @@ namespace CompareDocs_PDF
 					// in panel_process after the browser is disposed.
 					if(!ProcessFilePath.ToString().ToLower().EndsWith(".pdf"))
 					{
-							ofrmMain.browProcessed.Navigate2(ref  ProcessFilePath, ref o1, ref o1, ref o1, ref o1); 
+							ofrmMain.browProcessed.Navigate2(ref  ProcessFilePath, ref oNone, ref oNone, ref oNone, ref oNone); 
 						
 						while(ofrmMain.browProcessed.ReadyState!=tagREADYSTATE.READYSTATE_COMPLETE)
 							Application.DoEvents();
@@ -802,10 +801,10 @@ namespace CompareDocs_PDF
 						ofrmMain.oPDFAppForProcess.CheckEncrypted();
 
 					}
-					if(oWordDoc.ToString().ToLower().EndsWith(".doc") || oWordDoc.ToString().ToLower().EndsWith(".rtf"))
+					if(oTempFile.ToString().ToLower().EndsWith(".doc") || oTempFile.ToString().ToLower().EndsWith(".rtf"))
 					{
-						myfilearr =FileAttributes.Normal;
-						File.SetAttributes(oWordDoc.ToString (),myfilearr);
+						oAttributes =FileAttributes.Normal;
+						File.SetAttributes(oTempFile.ToString (),oAttributes);
 						// This flag is only ever set to true here; cmdOK_Click reads it after
 						// LoadHtml returns.
 						bProcessIsWordDoc=true;
@@ -815,7 +814,7 @@ namespace CompareDocs_PDF
 					{
 						try
 						{
-							string sPath=sBrowserDoc.Substring(sBrowserDoc.IndexOf("///")+3).Replace("%20"," ").Replace("/","\\");;
+							string sPath=sBrowserDoc.Substring(sBrowserDoc.IndexOf("///")+3).Replace("%20"," ").Replace("/","\\");
 							if(File.Exists(sPath))
 								File.Delete(sPath);
 							if(ProcessFilePath.ToString().ToLower().EndsWith(".doc") || ProcessFilePath.ToString().ToLower().EndsWith(".rtf") || ProcessFilePath.ToString().ToLower().EndsWith(".pdf") )

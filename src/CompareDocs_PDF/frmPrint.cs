@@ -22,7 +22,7 @@ namespace CompareDocs_PDF
 		private CompareDocsMain ofrmMain;
 		public int pg_start;
 		public int pg_end;
-        public bool bPrintClient;
+        public bool bPrintConfirmed;
 
 		/// <summary>
 		/// Keeps the main form to reach its browser and Acrobat objects.
@@ -175,13 +175,12 @@ namespace CompareDocs_PDF
                         {//print pdf file
                             // Each dialog starts from page 1.
                             pg_start = 1;
-                            int pg_all = ofrmMain.oPDFAppForProcess.PDF_Page_count;
                             Print_pdfOptions oPrint_Option = new Print_pdfOptions(this, ofrmMain.oPDFAppForProcess.PDF_Page_count, "Print Process File");
 
                             oPrint_Option.ShowDialog();
-                            // Print only when bPrintClient is true after the options dialog
+                            // Print only when bPrintConfirmed is true after the options dialog
                             // closes.
-                            if (bPrintClient)
+                            if (bPrintConfirmed)
                             {
                                 // The options dialog gives one-based pages, while PrintPages takes
                                 // zero-based ones, so pages 1 to 3 become 0 to 2.
@@ -189,7 +188,7 @@ namespace CompareDocs_PDF
                             }
                             // Reset so the source-file dialog below starts from false and prints
                             // only if confirmed again.
-                            bPrintClient = false;
+                            bPrintConfirmed = false;
                             oPrint_Option.Dispose();
                             oPrint_Option = null;
                         }
@@ -204,14 +203,13 @@ namespace CompareDocs_PDF
 				if(optPrintClient.Checked)
 				{
                     pg_start = 1;
-                    int pg_all = ofrmMain.oPDFApp.PDF_Page_count;
                     Print_pdfOptions oPrint_Option = new Print_pdfOptions(this, ofrmMain.oPDFApp.PDF_Page_count, "Print Source File");
                     oPrint_Option.ShowDialog();
-                    if (bPrintClient)
+                    if (bPrintConfirmed)
                     {
                         ofrmMain.oPDFApp.oAVDoc.PrintPages(pg_start-1, pg_end-1, 2, 1, 0);
                     }
-                    bPrintClient = false;
+                    bPrintConfirmed = false;
                     oPrint_Option.Dispose();
                     oPrint_Option = null;
 				}
