@@ -551,18 +551,18 @@ namespace CompareDocs_PDF
                     }
                 }
                 catch { }
-                int iLastEImgL = 0;
+                int iLastExcelObject = 0;
                 try
                 {
                     // Finds the last shape tagged EW or EC. Only that one gets one extra space
                     // after its cells, so that its cells start where list 3 says.
                     if (((ArrayList)aEmbedExcel[7]).LastIndexOf("EW") > ((ArrayList)aEmbedExcel[7]).LastIndexOf("EC"))
                     {
-                        iLastEImgL = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EW");
+                        iLastExcelObject = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EW");
                     }
                     else
                     {
-                        iLastEImgL = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EC");
+                        iLastExcelObject = ((ArrayList)aEmbedExcel[7]).LastIndexOf("EC");
                     }
                 }
                 catch { }
@@ -570,7 +570,7 @@ namespace CompareDocs_PDF
                 {
                     try
                     {
-                        if (iCnt == iLastEImgL)
+                        if (iCnt == iLastExcelObject)
                         {
                             StitchText = StitchText + orgText.Substring(i, iPosition + 1) + HideChar + ((ArrayList)aEmbedExcel[0])[iCnt].ToString().Replace('\t', ' ') + " ";
                         }
