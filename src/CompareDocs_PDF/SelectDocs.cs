@@ -484,7 +484,7 @@ namespace CompareDocs_PDF
 						}
 						// The copy is named GUID plus the lowercased extension, e.g.
 						// "C:\in\Report.PDF" becomes Temp\<guid>.pdf, and the same name is rebuilt
-						// on the next two lines.
+						// on the next line.
 						File.Copy(sThisFile,Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf(".")),true);
 						oTempFile=Path + sGuid + sThisFile.ToLower().Trim().Substring(sThisFile.LastIndexOf("."));
 
