@@ -512,11 +512,11 @@ namespace CompareDocs_PDF
             }
             return MinIndex;
         }
-        void FieldCodes(bool bStatus, ref Word.Document NewWddoc)
+        void FieldCodes(bool bStatus, ref Word.Document WordDocument)
         {
             try
             {
-                Word._Document oDoc = NewWddoc;
+                Word._Document oDoc = WordDocument;
                 // Fields are walked from last to first because Unlink removes a field from the
                 // collection, and walking forward would skip the field after each removed one.
                 for (int j = oDoc.Fields.Count; j > 0; j--)
