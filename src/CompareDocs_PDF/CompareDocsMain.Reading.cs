@@ -516,15 +516,14 @@ namespace CompareDocs_PDF
         {
             try
             {
-                Word._Document oDoc = WordDocument;
                 // Fields are walked from last to first because Unlink removes a field from the
                 // collection, and walking forward would skip the field after each removed one.
-                for (int j = oDoc.Fields.Count; j > 0; j--)
+                for (int j = WordDocument.Fields.Count; j > 0; j--)
                 {
                     string progID = "";
                     try
                     {
-                        progID = oDoc.Fields.Item(j).OLEFormat.ProgID.ToString();
+                        progID = WordDocument.Fields.Item(j).OLEFormat.ProgID.ToString();
                     }
                     catch
                     {
@@ -538,12 +537,12 @@ namespace CompareDocs_PDF
                         // is unlinked to plain result text.
                         if ((progID == "Excel.Sheet.8") || (progID == "Excel.Chart.8"))
                         {
-                            oDoc.Fields.Item(j).ShowCodes = false;
+                            WordDocument.Fields.Item(j).ShowCodes = false;
                         }
                         else
                         {
-                            oDoc.Fields.Item(j).ShowCodes = bStatus;
-                            oDoc.Fields.Item(j).Unlink();
+                            WordDocument.Fields.Item(j).ShowCodes = bStatus;
+                            WordDocument.Fields.Item(j).Unlink();
                         }
                     }
                     catch
